@@ -1,0 +1,137 @@
+using System.Windows.Forms;
+using System.IO;
+using System.Xml.Serialization;
+
+using System.Net;
+using System.Net.Sockets;
+using CustomPropertyGrid;
+
+namespace Multiband_OFDM_UWB
+{
+    public class Instruments : CustomObject
+    {
+        /* Instrument configuration constants */
+        public enum InstrumentConfigurations { SimulatedTekArb1PsgPsa, TekArb1PsgPsa, TekArb1Psg };        
+        public static InstrumentConfigurations config;
+
+        /* Instrument Members */
+        public static Instrument arb;
+        public static Instrument psg;
+        public static Instrument psa;
+
+        /* Default Constructor */
+        public Instruments()
+        {
+            //This is for all cases regardless of file read.
+
+            if (arb != null)
+            {
+                arb.ConnectionStatus = Instrument.ConnectionStatusType.Disabled;                
+            }
+
+            if (psg != null)
+            {
+                psg.ConnectionStatus = Instrument.ConnectionStatusType.Disabled;
+            }
+
+            if (psa != null)
+            {
+                psa.ConnectionStatus = Instrument.ConnectionStatusType.Disabled;
+            }            
+
+        }
+
+
+
+        public bool Simulated()
+        {
+            return (config == InstrumentConfigurations.SimulatedTekArb1PsgPsa);
+        }
+       
+        
+
+        public void  Save()
+        {
+            try
+            {
+                // Write instrument object config data to file
+                string newFile = ConfigData.appFilePath + "Instruments.xml";
+                FileStream fs = new FileStream(newFile, FileMode.Create, FileAccess.Write);
+                try
+                {
+                    InstrumentsVersioned temp = new InstrumentsVersioned();
+                    temp.FromInstruments();
+                    XmlSerializer ser = new XmlSerializer(typeof(InstrumentsVersioned));
+                    TextWriter writer = new StreamWriter(fs);
+                    ser.Serialize(writer, temp);
+                    writer.Close();
+                }
+                catch
+                {
+                    MessageBox.Show("Error Writing Instrument Configuration.");
+                }
+                fs.Close();
+            }
+            catch
+            {
+            }
+
+           
+        }
+
+        public void  Restore()
+        {
+            try
+            {
+                // read file
+                string newFile = ConfigData.appFilePath + "Instruments.xml";
+                if (File.Exists(newFile))
+                {
+                    FileStream fs = new FileStream(newFile, FileMode.Open, FileAccess.Read);
+                    try
+                    {
+                        InstrumentsVersioned temp = new InstrumentsVersioned();
+                        XmlSerializer ser = new XmlSerializer(typeof(InstrumentsVersioned));
+                        TextReader reader = new StreamReader(fs);
+                        temp = (InstrumentsVersioned)ser.Deserialize(reader);
+                        temp.ToInstruments();
+                        reader.Close();
+                    }
+                    catch
+                    {
+                        arb = new Instrument(Instrument.TEKARB);
+                        psg = new Instrument(Instrument.AGILENTPSG);
+                        psa = new Instrument(Instrument.AGILENTPSA);
+                        config = InstrumentConfigurations.SimulatedTekArb1PsgPsa;
+
+                        arb.Ep = new IPEndPoint((16777226), 4000);
+                        psg.Ep = new IPEndPoint((33554442),0);
+                        psa.Ep = new IPEndPoint((50331658),0);
+                    }         
+                    fs.Close();    
+                }
+ 
+
+
+                else
+                {
+                    arb = new Instrument(Instrument.TEKARB);
+                    psg = new Instrument(Instrument.AGILENTPSG);
+                    psa = new Instrument(Instrument.AGILENTPSA);
+                    config = InstrumentConfigurations.SimulatedTekArb1PsgPsa;
+
+                    arb.Ep = new IPEndPoint((16777226), 4000);
+                    psg.Ep = new IPEndPoint((33554442),0);
+                    psa.Ep = new IPEndPoint((50331658),0);
+                }
+
+            }
+            catch
+            {
+            }
+
+        }
+
+    }
+
+}
