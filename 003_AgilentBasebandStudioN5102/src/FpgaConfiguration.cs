@@ -7,6 +7,8 @@ using System.Reflection;
 
 using System.ComponentModel;
 
+using CustomPropertyGrid;
+
 
 
 namespace Agilent.BasebandStudio.N5102
@@ -1718,13 +1720,13 @@ namespace Agilent.BasebandStudio.N5102
         private void setupSsioComms(int chipSelect, uint pageSelect, uint regLength)
         {
 
-            int status = pSSIO_driver.reset();
+            pSSIO_driver.reset();
 
-            status = pSSIO_driver.select_device(chipSelect);
+            pSSIO_driver.select_device(chipSelect);
 
-            status = pSSIO_driver.set_register_length(regLength);
+            pSSIO_driver.set_register_length(regLength);
 
-            status = pSSIO_driver.select_page(pageSelect);
+            pSSIO_driver.select_page(pageSelect);
 
         }
 

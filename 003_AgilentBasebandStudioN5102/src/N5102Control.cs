@@ -63,7 +63,7 @@ namespace Agilent.BasebandStudio.N5102
 		private Double				m_clockRate;
 		private Double				m_clockSkew;
 		private N5102ClockSource			m_clockSource;
-		private uint				m_clocksPerSample;
+		private uint				m_clocksPerSample = 1;
 		private N5102DataDirection		m_dataDirection;
 		private N5102NumericFormat		m_dataFormat;
 		private N5102Polarity						m_dataIqPolarity;
@@ -1508,7 +1508,7 @@ namespace Agilent.BasebandStudio.N5102
 
 		internal bool do_setFrameDelay()
 		{
-            if (m_serialSignalMapping == N5102SerialSignalMapping.I)
+            if (m_serialSignalMapping == N5102SerialSignalMapping.IQ_to_IQ)
                 m_frameDelay = limit(15, 0, m_frameDelay);
             else
                 m_frameDelay = limit(31, 0, m_frameDelay);
@@ -1724,7 +1724,7 @@ namespace Agilent.BasebandStudio.N5102
 			if ( port_config == N5102PortConfiguration.Serial )
 			{
 				cps = Convert.ToUInt32( Math.Ceiling( data_size / 1.0 ) );
-				if (  SerialSignalMapping != N5102SerialSignalMapping.I )
+				if (  SerialSignalMapping != N5102SerialSignalMapping.IQ_to_IQ )
 					cps *= 2;
 			}
 			else if ( direction == N5102DataDirection.Output )

@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 
 namespace Agilent.BasebandStudio.N5102
 {
-	public delegate void N5102PollingStatusEventHandler(N5102StatusEventArgs e);
 
 	//////////////////////////////////////////////////////////////////////
 	//

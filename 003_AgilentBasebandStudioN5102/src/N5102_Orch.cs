@@ -290,13 +290,25 @@ private void resetDCMs() {
             writeRegister(N5102ControlRegister.DCM_RESET_REGISTER, RESET_OFF);
         }
 
+        // the IO buffer reports an unlocked DCM with its DCM1/DCM2 unlock bits
+        private unsafe void waitForDcmLock() {
+            uint unlocked = (uint)(N5102IobuffStatusBits.EXPL_IOBUFF_DCM1_UNLOCK | N5102IobuffStatusBits.EXPL_IOBUFF_DCM2_UNLOCK);
+            uint status = unlocked;
+            for (int i = 0; i < 20 && (status & unlocked) != 0; i++) {
+                m_N5102DigBus.read(FPGA_ID_Buffer, 0, 16, (ushort)N5102IoBufferRegister.IOBUFF_DCM_STATUS_REGISTER, &status);
+                if ((status & unlocked) != 0) {
+                    Thread.Sleep(1);
+                }
+            }
+        }
+
         public void setDataSize(uint size) {
             writeRegister(N5102ControlRegister.WORD_SIZE_REGISTER, size);
             m_resamplerControl.setNoiseRoundingMask(/* mask = */Convert.ToUInt32(21u - size));
         }
         public void setNumericFormat(N5102NumericFormat format) {
             switch (format) {
-                case N5102NumericFormat.TwosComp: {
+                case N5102NumericFormat.Twos_Complement: {
                     writeRegister(N5102ControlRegister.NUMERIC_FORMAT_REGISTER, NUMERIC_FORMAT_TWOS_COMPLEMENT);
                     break;
                 }
@@ -512,7 +524,7 @@ private void resetDCMs() {
         }
 
         public void setDataDirection(bool input) {
-            setAppsStatusBitEnable(input, N5102StatusBits.EXPL_STAT_DIGBUS_INPUT_OVFLW | N5102StatusBits.EXPL_STAT_IO_DATA_OVFLW);
+            setAppsStatusBitEnable(input, N5102StatusBits.EXPL_STAT_REV_FIFO_FULL | N5102StatusBits.EXPL_STAT_IN_FIFO_FULL);
             writeRegister(N5102ControlRegister.DATA_DIRECTION_REGISTER, input ?  DATA_DIRECTION_INPUT : DATA_DIRECTION_OUTPUT);
         }
 

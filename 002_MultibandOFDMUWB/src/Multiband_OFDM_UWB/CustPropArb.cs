@@ -1,6 +1,5 @@
 using System.IO;
 using System.ComponentModel;
-using Agilent.BasebandStudio.Toolkit;
 
 namespace Multiband_OFDM_UWB
 {

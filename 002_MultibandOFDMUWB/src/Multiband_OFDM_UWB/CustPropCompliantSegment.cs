@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Drawing.Design;
 using System.ComponentModel;
-using Agilent.BasebandStudio.Toolkit;
 
 namespace Multiband_OFDM_UWB
 {

@@ -586,7 +586,7 @@ namespace Multiband_OFDM_UWB
                      awg.Corrections.AutoGenerateCorrection = UwbProject.Toolkit.autoGenerateCorrection;
                 }
                 awg.Corrections.DisableAnalyzerDisplay = (bool)UwbProject.Toolkit.psaDisplayDisable;
-                if (UwbProject.Toolkit.optimizeCorrections == UwbProjectCorrections.OptimizeCorrectionsType.Total)
+                if (UwbProject.Toolkit.optimizeCorrections == UwbProjectCorrections.OptimizeCorrectionsType.Accuracy)
                 {
                     awg.Corrections.Optimization = OptimizeMode.Total;
                 }
@@ -633,7 +633,7 @@ namespace Multiband_OFDM_UWB
                 {
                     psg.PowerSearchMode = PowerSearchMode.Manual;
                 }
-                if (UwbProject.Psg.powerSearchReference == UwbProjectPsg.PowerSearchReferenceType.Level)
+                if (UwbProject.Psg.powerSearchReference == UwbProjectPsg.PowerSearchReferenceType.Fixed)
                 {
                     psg.PowerSearchReference = PowerSearchReference.Level;
                 }

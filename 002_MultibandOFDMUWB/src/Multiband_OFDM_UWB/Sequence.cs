@@ -146,6 +146,28 @@ namespace Multiband_OFDM_UWB
              1, 1, 1, 1, 1, 1, 1, -1, 1, -1, 1, -1
         };
 
+        // MAC header types by name, for the MAC header editor (MacHeader.type holds them as int).
+        public static class MacHeaderType
+        {
+            public const int Default = MacHeader.DEFAULT;
+            public const int User = MacHeader.USERDEFINED;
+            public const int TestPn = MacHeader.PN15CODE;
+            public const int TestAltOnesZeros = MacHeader.ALTONESZEROS;
+            public const int TestAllOnes = MacHeader.ALLONES;
+            public const int TestAllZeros = MacHeader.ALLZEROS;
+        }
+
+        // Payload data source types by name (SegmentDataSource.type holds them as int).
+        public enum DataType
+        {
+            User_File = SegmentDataSource.USERFILE,
+            PN_15_Code = SegmentDataSource.PN15CODE,
+            PN_9_Code = SegmentDataSource.PN9CODE,
+            Alt_1s_0s = SegmentDataSource.ALTONESZEROS,
+            All_1s = SegmentDataSource.ALLONES,
+            All_0s = SegmentDataSource.ALLZEROS
+        }
+
         [Serializable]
         public class MacHeader
         {

@@ -4,7 +4,6 @@ using System.Net;
 using System.Windows.Forms.Design;
 using System.Text.RegularExpressions;
 using OrderedPropertyGrid; 
-using OrderedPropertyGrid.Win32;
 
 
 namespace Multiband_OFDM_UWB

@@ -3,7 +3,6 @@ namespace Multiband_OFDM_UWB
     using System;
     using System.Collections;
     using Agilent.BasebandStudio.Framework.DSP;
-    using Multiband_OFDM_UWB.Sequences;
     
     [Serializable]
     public class UwbProjectVersioned

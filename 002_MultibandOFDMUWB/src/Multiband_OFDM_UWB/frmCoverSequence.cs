@@ -501,4 +501,21 @@ namespace Multiband_OFDM_UWB
             this.Refresh();
         }
     }
+
+    internal class CoverSequenceEditor : System.Drawing.Design.UITypeEditor
+    {
+        // Opens frmCoverSequence modally from the property grid.
+        public override System.Drawing.Design.UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+        {
+            return System.Drawing.Design.UITypeEditorEditStyle.Modal;
+        }
+
+        // Returns the same object that was passed in, changed in place after OK.
+        public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
+        {
+            frmCoverSequence form = new frmCoverSequence((Sequence.CoverSequence)value);
+            form.ShowDialog();
+            return form.coverSeq;
+        }
+    }
 }

@@ -2374,20 +2374,20 @@ namespace Multiband_OFDM_UWB
 		{
 			UpdateConnections();
 
-			if ((Instruments.arb.ConnectionStatus != Instrument.ConnectionStatusType.Unknown) && (Instruments.arb.ConnectionStatus != Instrument.ConnectionStatusType.Simulated))
+			if ((Instruments.arb.ConnectionStatus != Instrument.ConnectionStatusType.Disabled) && (Instruments.arb.ConnectionStatus != Instrument.ConnectionStatusType.Simulated))
 				if (toolkitProject.TestArbConnection())
 					Instruments.arb.ConnectionStatus = Instrument.ConnectionStatusType.Connected;
 				else
 					Instruments.arb.ConnectionStatus = Instrument.ConnectionStatusType.Failed;
 
-			if ((Instruments.psg.ConnectionStatus != Instrument.ConnectionStatusType.Unknown) && (Instruments.psg.ConnectionStatus != Instrument.ConnectionStatusType.Simulated))
+			if ((Instruments.psg.ConnectionStatus != Instrument.ConnectionStatusType.Disabled) && (Instruments.psg.ConnectionStatus != Instrument.ConnectionStatusType.Simulated))
 				if (toolkitProject.TestPsgConnection())
 					Instruments.psg.ConnectionStatus = Instrument.ConnectionStatusType.Connected;
 				else
 					Instruments.psg.ConnectionStatus = Instrument.ConnectionStatusType.Failed;
 
 			if ((toolkitProject.PsaEnable) && 
-				(Instruments.psa.ConnectionStatus != Instrument.ConnectionStatusType.Unknown) && 
+				(Instruments.psa.ConnectionStatus != Instrument.ConnectionStatusType.Disabled) && 
 				(Instruments.psa.ConnectionStatus != Instrument.ConnectionStatusType.Simulated))
 				if (toolkitProject.TestPsaConnection())
 					Instruments.psa.ConnectionStatus = Instrument.ConnectionStatusType.Connected;
@@ -2408,7 +2408,7 @@ namespace Multiband_OFDM_UWB
 
 		private void UpdateConnections()
 		{
-			if (Instruments.arb.ConnectionType == Instrument.ConnectionTypes.LanCenter)
+			if (Instruments.arb.ConnectionType == Instrument.ConnectionTypeType.LAN)
 			{
 				if (Instruments.arb.HostName == "")
 					toolkitProject.ArbAddress(Instruments.arb.Ep);
@@ -2418,7 +2418,7 @@ namespace Multiband_OFDM_UWB
 			else
 				toolkitProject.ArbAddress(Instruments.arb.GpibBoardNumber, Instruments.arb.GpibAddress);
 
-			if (Instruments.psg.ConnectionType == Instrument.ConnectionTypes.LanCenter)
+			if (Instruments.psg.ConnectionType == Instrument.ConnectionTypeType.LAN)
 			{
 				if (Instruments.psg.HostName == "")
 					toolkitProject.PsgAddress(Instruments.psg.Ep);
@@ -2430,7 +2430,7 @@ namespace Multiband_OFDM_UWB
 
 			if (toolkitProject.PsaEnable)
 			{
-				if (Instruments.psa.ConnectionType == Instrument.ConnectionTypes.LanCenter)
+				if (Instruments.psa.ConnectionType == Instrument.ConnectionTypeType.LAN)
 				{
 					if (Instruments.psa.HostName == "")
 						toolkitProject.PsaAddress(Instruments.psa.Ep);

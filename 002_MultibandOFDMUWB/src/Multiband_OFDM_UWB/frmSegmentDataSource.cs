@@ -22,7 +22,7 @@ using Agilent.BasebandStudio.Framework;
 using Agilent.BasebandStudio.Runtime;
 using System.Security;
 using System.Drawing.Design;
-using Multiband_OFDM_UWB.Sequence;
+using static Multiband_OFDM_UWB.Sequence;
 
 namespace Multiband_OFDM_UWB
 {
