@@ -21,6 +21,12 @@ namespace Agilent.BasebandStudio.Framework
             copyright.SetBounds(20, 95, 380, 20);
             Controls.Add(title);
             Controls.Add(copyright);
+            // The program closes the splash from the next tick of the timer that opened it; Mono does not
+            // fire a timer again while its tick handler is still running, so the splash closes itself too.
+            Timer closeTimer = new Timer();
+            closeTimer.Interval = 3000;
+            closeTimer.Tick += delegate { closeTimer.Stop(); Close(); };
+            Shown += delegate { closeTimer.Start(); };
         }
 
         public string ApplicationTitle { set { title.Text = value; Text = value; } }
