@@ -405,6 +405,10 @@ namespace Agilent.SignalStudio.Toolkit
         internal bool useMarkers;
         internal string markerFileName;
 
+        internal AgtSG16BitFormat()
+        {
+        }
+
         public string DataFileName { set { dataFileName = value; } }
         public bool UseMarkers { set { useMarkers = value; } }
         public string MarkerFileName { set { markerFileName = value; } }

@@ -20,6 +20,7 @@ namespace Uwb.Tests
             {
                 new ConfigData();
                 new UwbProject("Instrument test");
+                UwbProject.WfCore = new WfCoreProject();   // leave no segment behind for other tests
                 File.WriteAllBytes(ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename, new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 });
                 File.WriteAllBytes(ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename, new byte[] { 1, 0 });
                 ToolkitProject toolkit = new ToolkitProject();

@@ -29,6 +29,7 @@ namespace Uwb.Tests
         public void SequenceTableFollowsTheSequencesAndRefusesDuplicates()
         {
             new ConfigData();
+            UwbProject.WfCore = new WfCoreProject();   // no segments left by other tests
             new UwbProject(DefaultQuickSetup);
             UwbProject.WfCore.AddSequence("Second", false, "dev");
             DataTableSequences table = new DataTableSequences();
@@ -48,6 +49,7 @@ namespace Uwb.Tests
         public void GridSettersMarkTheProjectModified()
         {
             new ConfigData();
+            UwbProject.WfCore = new WfCoreProject();
             UwbProject project = new UwbProject(DefaultQuickSetup);
             UwbProject.ResetModifiedAll();
 
