@@ -291,9 +291,10 @@ static void packet(Seq *q, long r)
 static int calc(const char *file, Callback cb, int gen)
 {
 	char *line = NULL; size_t cap = 0; ssize_t n;
-	FILE *f = strchr(file, '\\') ? fopen(file, "r") : NULL;   /* backslashes stay only where the OS took them */
-	P.literal = f != NULL;
-	if (!f) { char p[1024]; path(p, file); f = fopen(p, "r"); }
+	char p[1024];
+	P.literal = !getenv("MONO_IOMAP");   /* map the program's backslashes as Mono does for it */
+	path(p, file);
+	FILE *f = fopen(p, "r");
 	if (!f) return 0;
 	while ((n = getline(&line, &cap, f)) > 0) {
 		while (n && (line[n - 1] == '\n' || line[n - 1] == '\r')) line[--n] = 0;
@@ -331,8 +332,9 @@ static int calc(const char *file, Callback cb, int gen)
 			dead(q->dead_last);
 		}
 		dead(P.dead_last);
-		if (fclose(P.fo) | fclose(P.fm)) return 0;
+		int bad = fclose(P.fo) | fclose(P.fm);
 		P.fo = P.fm = NULL;
+		if (bad) return 0;
 	}
 	if (!(f = fopen(P.resp, "w"))) return 0;
 	P.done = P.total;
