@@ -519,8 +519,9 @@ namespace Agilent.SignalStudio.Toolkit
             }
             catch (IOException e)
             {
+                string message = "No answer from the " + name + " at " + connectedAddress + " to " + query + ": " + e.Message;
                 Close();
-                throw new IOException("No answer from the " + name + " at " + connectedAddress + " to " + query + ": " + e.Message, e);
+                throw new IOException(message, e);
             }
             return line.ToString().TrimEnd('\r');
         }

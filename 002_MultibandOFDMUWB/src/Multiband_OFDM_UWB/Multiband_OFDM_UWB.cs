@@ -292,6 +292,10 @@ namespace Multiband_OFDM_UWB
                     TempFileMgr.CleanUp();
                     tk.GenerateCorrectionData();
                 }
+                else
+                {
+                    return false;
+                }
             }
             catch (Exception e)
             {
@@ -323,6 +327,10 @@ namespace Multiband_OFDM_UWB
                     TempFileMgr.CleanUp();
                     tk.ClearCorrectionDatabase();
                 }
+                else
+                {
+                    return false;
+                }
             }
             catch (Exception e)
             {
@@ -353,6 +361,10 @@ namespace Multiband_OFDM_UWB
                     TempFileMgr.CleanUp();
                     ToolKit tk = project.Player;
                     tk.DownloadandPlayTestSignal();
+                }
+                else
+                {
+                    return false;
                 }
             }
             catch (Exception e)
