@@ -1585,8 +1585,6 @@ namespace Multiband_OFDM_UWB
 
 			System.Windows.Forms.Cursor.Current = Cursors.WaitCursor;
 
-			exit();
-
 			Application.Exit();
 		}
 		#endregion
@@ -2521,6 +2519,7 @@ namespace Multiband_OFDM_UWB
 
 				treeViewMain.Nodes.Remove(projectTreeNode);
 				segmentsTreeNode.Nodes.Clear();
+				dataGridSequences.DataSource = null;
 				dataTableSequences.ClearRows();
 
 				ProjectControlMethodsEnabled(false);
@@ -3084,6 +3083,8 @@ namespace Multiband_OFDM_UWB
 								if (name.LastIndexOf(".") > 0)
 									name = name.Substring(0, name.LastIndexOf("."));
 								((Sequence) UwbProject.WfCore.sequences[dataGridSequences.CurrentRowIndex]).name = name;
+								segmentsTreeNode.Nodes[dataGridSequences.CurrentRowIndex].Text = name;
+								dataTableSequences.Rows[dataGridSequences.CurrentRowIndex][DataTableSequences.ColumnSegmentName] = name;
 
 								((Sequence) UwbProject.WfCore.sequences[dataGridSequences.CurrentRowIndex]).Save(stream);
 								break;
@@ -3157,9 +3158,11 @@ namespace Multiband_OFDM_UWB
 			segmentsTreeNode.Nodes.Insert(index-1, treeNodeEntry);
 
 			// Copy the sequences to the table
+			dataGridSequences.DataSource = null;
 			dataTableSequences.ClearRows();
 			foreach (Sequence s in UwbProject.WfCore.sequences)
 				dataTableSequences.AddRow(s);
+			dataGridSequences.DataSource = dataTableSequences;
 
 			// Update the data grid and selection
 			dataGridSequences.Select(index-1);
@@ -3186,9 +3189,11 @@ namespace Multiband_OFDM_UWB
 			segmentsTreeNode.Nodes.Insert(index+1, treeNodeEntry);
 
 			// Copy the sequences to the table
+			dataGridSequences.DataSource = null;
 			dataTableSequences.ClearRows();
 			foreach (Sequence s in UwbProject.WfCore.sequences)
 				dataTableSequences.AddRow(s);
+			dataGridSequences.DataSource = dataTableSequences;
 
 			// Update the data grid and selection
 			dataGridSequences.Select(index+1);
