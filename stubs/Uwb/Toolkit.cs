@@ -554,21 +554,16 @@ namespace Agilent.SignalStudio.Toolkit
                 throw new InvalidOperationException("No address is set for the " + name + ".");
             }
             string[] parts = current.Split(new string[] { "::" }, StringSplitOptions.None);
-            int port;
             if (parts[0].StartsWith("GPIB", StringComparison.OrdinalIgnoreCase))
             {
                 throw new NotSupportedException("The " + name + " address " + current + " is a GPIB address; this machine has no GPIB interface.");
             }
-            if (parts.Length == 4 && parts[0].StartsWith("TCPIP", StringComparison.OrdinalIgnoreCase)
-                && parts[3].Equals("SOCKET", StringComparison.OrdinalIgnoreCase) && int.TryParse(parts[2], out port))
-            {
-            }
-            else if (parts.Length == 3 && parts[0].StartsWith("TCPIP", StringComparison.OrdinalIgnoreCase)
-                && parts[2].Equals("INSTR", StringComparison.OrdinalIgnoreCase))
-            {
-                port = 5025;
-            }
-            else
+            // TCPIP0::host::port::SOCKET uses its port, TCPIP0::host::INSTR the SCPI port 5025
+            int port = 5025;
+            bool tcpip = parts[0].StartsWith("TCPIP", StringComparison.OrdinalIgnoreCase);
+            bool socket = tcpip && parts.Length == 4 && parts[3].Equals("SOCKET", StringComparison.OrdinalIgnoreCase) && int.TryParse(parts[2], out port);
+            bool instr = tcpip && parts.Length == 3 && parts[2].Equals("INSTR", StringComparison.OrdinalIgnoreCase);
+            if (!socket && !instr)
             {
                 throw new FormatException("The " + name + " address " + current + " is not a TCPIP address.");
             }
