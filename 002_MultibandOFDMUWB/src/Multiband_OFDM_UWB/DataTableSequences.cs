@@ -16,6 +16,7 @@ namespace Multiband_OFDM_UWB
 		public DataTableSequences()
 		{
 			TableName = "Sequences";
+			CaseSensitive = true;			// names are told apart as WfCoreProject.FindSequence does
 			Columns.Add(ColumnSegmentName, typeof(string)).Unique = true;
 			Columns.Add(ColumnSegmentType, typeof(string));
 			Columns.Add(ColumnNumberOfSamples, typeof(string));

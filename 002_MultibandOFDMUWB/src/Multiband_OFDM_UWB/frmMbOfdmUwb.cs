@@ -3073,15 +3073,22 @@ namespace Multiband_OFDM_UWB
 				{
 					if (dialog.FileName != "")
 					{
+						string name = dialog.FileName.Substring(dialog.FileName.LastIndexOf("\\")+1);
+						if (name.LastIndexOf(".") > 0)
+							name = name.Substring(0, name.LastIndexOf("."));
+						Sequence sameName = UwbProject.WfCore.FindSequence(name);
+						if ((sameName != null) && (sameName != (Sequence) UwbProject.WfCore.sequences[dataGridSequences.CurrentRowIndex]))
+						{
+							MessageBox.Show(this, "Segment names must be unique.", "Error ", MessageBoxButtons.OKCancel, MessageBoxIcon.Error);
+							return;
+						}
+
 						System.IO.FileStream stream = (System.IO.FileStream) dialog.OpenFile();
 
 						int fileType = dialog.FilterIndex;
 						switch (fileType)
 						{
 							case 1:														// Segment
-								string name = dialog.FileName.Substring(dialog.FileName.LastIndexOf("\\")+1);
-								if (name.LastIndexOf(".") > 0)
-									name = name.Substring(0, name.LastIndexOf("."));
 								((Sequence) UwbProject.WfCore.sequences[dataGridSequences.CurrentRowIndex]).name = name;
 								segmentsTreeNode.Nodes[dataGridSequences.CurrentRowIndex].Text = name;
 								dataTableSequences.Rows[dataGridSequences.CurrentRowIndex][DataTableSequences.ColumnSegmentName] = name;
