@@ -212,7 +212,7 @@ internal class Module
     sbyte*
     StringToCharStar (string s)
     {
-        ushort index;
+        int index;
         int length = s.Length;
         sbyte* buffer = (sbyte*) @new((uint)(length + 1));
         index = 0;
@@ -220,8 +220,8 @@ internal class Module
         {
             do
             {
-                buffer[index] = (sbyte) s[(int) index];
-                index = ((ushort) (index + 1));
+                buffer[index] = (sbyte) s[index];
+                index = index + 1;
             }
             while (index < length);
         }

@@ -56,6 +56,21 @@ namespace Uwb.Tests
         }
 
         [Fact]
+        public void TimeFrequencyCodesFiveAndSixStayOnOneBand()
+        {
+            UwbProject project = NewDefaultProject();
+            UwbProject.WfCore.AddSequence("Dev", false, "dev");
+            Sequence sequence = UwbProject.WfCore.FindSequence("Dev");
+            sequence.timeFrequencyCode = 5;
+            Assert.True(project.CalculateSize());
+            Assert.Equal(new byte[] { 1, 1, 1, 1, 1, 1 }, sequence.time_frequency_code);
+            sequence.timeFrequencyCode = 6;
+            sequence.SetChanged();
+            Assert.True(project.CalculateSize());
+            Assert.Equal(new byte[] { 2, 2, 2, 2, 2, 2 }, sequence.time_frequency_code);
+        }
+
+        [Fact]
         public void CalculateFailsWhenThePayloadFileIsGone()
         {
             UwbProject project = NewDefaultProject();

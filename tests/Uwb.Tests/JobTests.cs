@@ -1,4 +1,6 @@
 using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
 using Multiband_OFDM_UWB;
 using Xunit;
 
@@ -95,6 +97,23 @@ namespace Uwb.Tests
             Assert.False(UwbProject.WfCore.AddSequence(opened));  // same name: refused
             opened.name = "JobSegment1";
             Assert.True(UwbProject.WfCore.AddSequence(opened));
+        }
+
+        [Fact]
+        public void MacHeaderLengthKeyCheckPutsTheDigitAtTheCaret()
+        {
+            DefaultProject();
+            Sequence.MacHeader header = ((Sequence)UwbProject.WfCore.sequences[0]).macHeader;
+            header.type = Sequence.MacHeaderType.TestAllOnes;
+            header.length = 25;
+            using (frmMacHeader form = new frmMacHeader(header))
+            {
+                TextBox length = (TextBox)typeof(frmMacHeader).GetField("textBoxLength", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                length.Select(0, 0);
+                KeyPressEventArgs key = new KeyPressEventArgs('3');   // "325" is over 255
+                typeof(frmMacHeader).GetMethod("textBoxLength_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { length, key });
+                Assert.True(key.Handled);
+            }
         }
 
         [Fact]

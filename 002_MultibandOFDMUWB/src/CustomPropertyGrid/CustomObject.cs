@@ -57,21 +57,25 @@ namespace CustomPropertyGrid
 
 		public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
-			if(customProps == null)
+			// only the unfiltered set is kept in customProps
+			PropertyDescriptorCollection props = (attributes == null) ? customProps : null;
+			if(props == null)
 			{
 				// grab properties
 				PropertyDescriptorCollection bProps = TypeDescriptor.GetProperties(this, attributes, true);
 
-				customProps = new PropertyDescriptorCollection(null);
+				props = new PropertyDescriptorCollection(null);
 
 				// return extended props
 				foreach(PropertyDescriptor prop in bProps)
 				{
-					customProps.Add(new CustomPropertyDescriptor(prop));
+					props.Add(new CustomPropertyDescriptor(prop));
 				}
+				if(attributes == null)
+					customProps = props;
 			}
 			
-			return customProps;
+			return props;
 		}
 
 		public PropertyDescriptorCollection GetProperties()

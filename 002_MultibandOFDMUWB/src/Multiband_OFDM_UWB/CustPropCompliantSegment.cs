@@ -237,7 +237,7 @@ namespace Multiband_OFDM_UWB
 					}
 					catch
 					{
-						seq.sequenceTotalDataLength = 1;
+						seq.sequenceTotalDataLength = prev;
 					}
 				}
 				seq.SetChanged(seq.sequenceTotalDataLength	!= prev);

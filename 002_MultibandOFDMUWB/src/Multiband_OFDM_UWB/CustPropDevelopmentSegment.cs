@@ -248,7 +248,7 @@ namespace Multiband_OFDM_UWB
                     }
                     catch
                     {
-                        seq.sequenceTotalDataLength = 0;
+                        seq.sequenceTotalDataLength = tdl;
                     }
                 }
                 seq.SetChanged(seq.sequenceTotalDataLength != tdl);

@@ -27,6 +27,12 @@ namespace Multiband_OFDM_UWB
 			return true;
 		}
 
+		// Releases the buffer.
+		public void Dispose()
+		{
+			CreateDoubleBuffer(null, 0, 0);
+		}
+
 		public bool CanDoubleBuffer()
 		{
 			return g != null;

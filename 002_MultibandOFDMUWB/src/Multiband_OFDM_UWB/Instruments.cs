@@ -74,6 +74,7 @@ namespace Multiband_OFDM_UWB
             }
             catch
             {
+                MessageBox.Show("Error Writing Instrument Configuration.");
             }
 
            
@@ -87,9 +88,10 @@ namespace Multiband_OFDM_UWB
                 string newFile = ConfigData.appFilePath + "Instruments.xml";
                 if (File.Exists(newFile))
                 {
-                    FileStream fs = new FileStream(newFile, FileMode.Open, FileAccess.Read);
+                    FileStream fs = null;
                     try
                     {
+                        fs = new FileStream(newFile, FileMode.Open, FileAccess.Read);
                         InstrumentsVersioned temp = new InstrumentsVersioned();
                         XmlSerializer ser = new XmlSerializer(typeof(InstrumentsVersioned));
                         TextReader reader = new StreamReader(fs);
@@ -108,7 +110,8 @@ namespace Multiband_OFDM_UWB
                         psg.Ep = new IPEndPoint((33554442),0);
                         psa.Ep = new IPEndPoint((50331658),0);
                     }         
-                    fs.Close();    
+                    if (fs != null)
+                        fs.Close();    
                 }
  
 

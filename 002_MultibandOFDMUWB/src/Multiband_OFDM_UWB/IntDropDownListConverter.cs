@@ -36,7 +36,7 @@ namespace Multiband_OFDM_UWB
         public override bool CanConvertTo(
             ITypeDescriptorContext context, Type destinationType)
         {
-            if (destinationType == typeof(int))
+            if (destinationType == typeof(string))
             {
                 return true;
             }

@@ -735,11 +735,14 @@ namespace Multiband_OFDM_UWB
             {
                 Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
 
-                if (localMachine.OpenSubKey(@"SOFTWARE\Agilent\IO Libraries\CurrentVersion") == null)
+                using (Microsoft.Win32.RegistryKey ioLibraries = localMachine.OpenSubKey(@"SOFTWARE\Agilent\IO Libraries\CurrentVersion"))
                 {
-                    MessageBox.Show("The Agilent IO Libraries (IO Libraries Suite 14.0 or later) is required to interface with the instruments.\n\nPlease install before attempting to connect to the instruments.");
+                    if (ioLibraries == null)
+                    {
+                        MessageBox.Show("The Agilent IO Libraries (IO Libraries Suite 14.0 or later) is required to interface with the instruments.\n\nPlease install before attempting to connect to the instruments.");
 
-                    returnValue = false;
+                        returnValue = false;
+                    }
                 }
             }
             catch

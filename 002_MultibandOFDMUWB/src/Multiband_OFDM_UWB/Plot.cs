@@ -126,16 +126,16 @@ namespace Multiband_OFDM_UWB
         public void Draw(Graphics g) 
         {
             // Fill background
-            Brush bgBrush = new SolidBrush(Color.WhiteSmoke);
-            Pen   axisPen = new Pen(Color.Black);
-            Pen   gridPen = new Pen(Color.DarkGray);
+            Brush bgBrush = Brushes.WhiteSmoke;
+            Pen   axisPen = Pens.Black;
+            Pen   gridPen = Pens.DarkGray;
             g.FillRectangle(bgBrush, content);
 
            // border
-            g.DrawLine(new Pen(Color.DarkGray), content.Left, content.Bottom, content.Right, content.Bottom);
-            g.DrawLine(new Pen(Color.DarkGray), content.Right, content.Bottom, content.Right, content.Top);
-            g.DrawLine(new Pen(Color.Black), content.Right, content.Top, content.Left, content.Top);
-            g.DrawLine(new Pen(Color.Black), content.Left, content.Top, content.Left, content.Bottom);
+            g.DrawLine(gridPen, content.Left, content.Bottom, content.Right, content.Bottom);
+            g.DrawLine(gridPen, content.Right, content.Bottom, content.Right, content.Top);
+            g.DrawLine(axisPen, content.Right, content.Top, content.Left, content.Top);
+            g.DrawLine(axisPen, content.Left, content.Top, content.Left, content.Bottom);
 
             //axes
             Rectangle axisRect = content;
@@ -149,7 +149,7 @@ namespace Multiband_OFDM_UWB
 
             double elapsed_time = n_samples/976e6;
             Font fnt = new Font("Arial", 10);
-            Brush txtBrush = new SolidBrush(Color.Black);
+            Brush txtBrush = Brushes.Black;
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
 
@@ -173,7 +173,7 @@ namespace Multiband_OFDM_UWB
             g.DrawLine(gridPen, axisRect.Left-5, zeroY, axisRect.Right, zeroY);
 
             g.DrawString(axisLabel,  fnt, txtBrush, axisRect.Left-20, axisRect.Height/2+axisRect.Top-5, sf);
-            g.DrawString(time_units, fnt, txtBrush, axisRect.Width/2, axisRect.Bottom + 25);
+            g.DrawString(time_units, fnt, txtBrush, axisRect.Left + axisRect.Width/2, axisRect.Bottom + 25);
 
 
             // draw the axis lines last so they show over the grid
@@ -187,7 +187,10 @@ namespace Multiband_OFDM_UWB
                 points[i].Y = (int) (axisRect.Bottom - ((long)(sampleData[i]-minValue)*axisRect.Height / (maxValue-minValue)));
             } 
             if (points.Length > 1)
-                g.DrawLines(new Pen(lineColor), points);
+                using (Pen linePen = new Pen(lineColor))
+                    g.DrawLines(linePen, points);
+            fnt.Dispose();
+            sf.Dispose();
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Multiband_OFDM_UWB
 
         public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) 
         {
-    	     return UITypeEditorEditStyle.DropDown;
+    	     return UITypeEditorEditStyle.Modal;
             
         } 
  
@@ -20,9 +20,11 @@ namespace Multiband_OFDM_UWB
         { 
 
 	
-            frmSubCarrierAmplitude f = new frmSubCarrierAmplitude((Sequence.SubCarrierAmplitude)value);
-		    f.ShowDialog();
-            return f.subCarrierAmp;
+            using (frmSubCarrierAmplitude f = new frmSubCarrierAmplitude((Sequence.SubCarrierAmplitude)value))
+            {
+                f.ShowDialog();
+                return f.subCarrierAmp;
+            }
 	    } 
     }
 

@@ -622,7 +622,7 @@ namespace Multiband_OFDM_UWB
 						break;
 
 					case 5:
-						sequence.time_frequency_code = new byte[6]{ 1, 1, 3, 3, 2, 2};
+						sequence.time_frequency_code = new byte[6]{ 1, 1, 1, 1, 1, 1};
 						if(sequence.compliant == true)
 						{
 							sequence.standard_cover_sequence = Sequence.StandardCoverSequence2;
@@ -631,7 +631,7 @@ namespace Multiband_OFDM_UWB
 						break;
 
 					case 6:
-						sequence.time_frequency_code = new byte[6]{ 1, 1, 3, 3, 2, 2};
+						sequence.time_frequency_code = new byte[6]{ 2, 2, 2, 2, 2, 2};
 						if(sequence.compliant == true)
 						{
 							sequence.standard_cover_sequence = Sequence.StandardCoverSequence2;
@@ -826,7 +826,8 @@ namespace Multiband_OFDM_UWB
 				Update();
 
 				// Create configuration parameters
-				WfCore.Write();
+				if(!WfCore.Write())
+					return false;
 
 				// Setup the callback
 				UwbProject.SSUWB_Callback callback = new UwbProject.SSUWB_Callback(CalculateCallback);
@@ -860,7 +861,8 @@ namespace Multiband_OFDM_UWB
 				Update();
 
 				// Create configuration parameters
-				WfCore.Write();
+				if(!WfCore.Write())
+					return false;
 
 				// Setup the callback
 				UwbProject.SSUWB_Callback callback = new UwbProject.SSUWB_Callback(CalculateCallback);

@@ -745,6 +745,7 @@ namespace Multiband_OFDM_UWB
         public float iq_amplitude_imbalance;
 
         public ArrayList sequences = new ArrayList(4);
+        private bool modified;                  // set by SetChanged, so a deleted last sequence still counts
         #endregion
 
 
@@ -760,6 +761,7 @@ namespace Multiband_OFDM_UWB
         #region SET FLAGS
         public void SetChanged()
         {
+            modified = true;
             foreach(Sequence sequence in sequences)
             {
                 sequence.SetChanged();
@@ -774,6 +776,7 @@ namespace Multiband_OFDM_UWB
 
         public void ResetModified()
         {
+            modified = false;
             foreach (Sequence sequence in sequences)
             {
                 sequence.ResetModified();
@@ -791,7 +794,7 @@ namespace Multiband_OFDM_UWB
 
         public bool IsModified()
         {
-            bool modified = false;
+            bool modified = this.modified;
             foreach (Sequence sequence in sequences)
             {
                 modified = modified || sequence.IsModified();
@@ -882,7 +885,7 @@ namespace Multiband_OFDM_UWB
          #endregion //SEQUENCES CO
 
         #region WRITE
-        public void Write()
+        public bool Write()
         {
             try
             {                
@@ -912,7 +915,9 @@ namespace Multiband_OFDM_UWB
             catch (Exception)
             {
                 System.Windows.Forms.MessageBox.Show("Error Writing File.");
+                return false;
             }
+            return true;
         }
         #endregion
     }

@@ -513,9 +513,11 @@ namespace Multiband_OFDM_UWB
         // Returns the same object that was passed in, changed in place after OK.
         public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            frmCoverSequence form = new frmCoverSequence((Sequence.CoverSequence)value);
-            form.ShowDialog();
-            return form.coverSeq;
+            using (frmCoverSequence form = new frmCoverSequence((Sequence.CoverSequence)value))
+            {
+                form.ShowDialog();
+                return form.coverSeq;
+            }
         }
     }
 }

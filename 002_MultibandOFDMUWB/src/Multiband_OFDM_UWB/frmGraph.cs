@@ -40,6 +40,8 @@ namespace Multiband_OFDM_UWB
             {
                 if (components != null)
                     components.Dispose();
+                if (memGraphics != null)
+                    memGraphics.Dispose();
             }
             base.Dispose(disposing);
         }
@@ -69,7 +71,8 @@ namespace Multiband_OFDM_UWB
             {
                 // The buffer is sized to the current client area; Resize repeats this call for
                 // every new size.
-                memGraphics.CreateDoubleBuffer(this.CreateGraphics(), this.ClientRectangle.Width, this.ClientRectangle.Height);
+                using (Graphics graphics = this.CreateGraphics())
+                    memGraphics.CreateDoubleBuffer(graphics, this.ClientRectangle.Width, this.ClientRectangle.Height);
 
                 // The rectangle is a placeholder; SetSize replaces it with the real area right
                 // after both plots exist.
@@ -97,13 +100,13 @@ namespace Multiband_OFDM_UWB
         {
             try
             {
-                System.Drawing.Brush brush = new SolidBrush(Color.Gray);
+                System.Drawing.Brush brush = Brushes.Gray;
 
                 if (memGraphics.CanDoubleBuffer())
                 {
                     // Clears the invalidated region with the window colour, then covers the whole
                     // client area in gray, so no stale pixels remain in the buffer.
-                    memGraphics.g.FillRectangle(new System.Drawing.SolidBrush(SystemColors.Window), e.ClipRectangle.X,
+                    memGraphics.g.FillRectangle(SystemBrushes.Window, e.ClipRectangle.X,
                                                 e.ClipRectangle.Y, e.ClipRectangle.Width, e.ClipRectangle.Height);
                     memGraphics.g.FillRectangle(brush, this.ClientRectangle);
                     i_plot.Draw(memGraphics.g);
@@ -131,7 +134,8 @@ namespace Multiband_OFDM_UWB
         {
             try
             {
-                memGraphics.CreateDoubleBuffer(this.CreateGraphics(), this.ClientRectangle.Width, this.ClientRectangle.Height);
+                using (Graphics graphics = this.CreateGraphics())
+                    memGraphics.CreateDoubleBuffer(graphics, this.ClientRectangle.Width, this.ClientRectangle.Height);
                 SetSize();
                 // Invalidate queues a full repaint, so the plots are redrawn at their new
                 // positions.

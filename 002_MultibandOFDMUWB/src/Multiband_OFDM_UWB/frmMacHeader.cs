@@ -447,12 +447,13 @@ namespace Multiband_OFDM_UWB
 				case '7':
 				case '8':
 				case '9':
-					// The first digit is always accepted. Later digits are checked by adding the
-					// key to the current text: "25" plus '6' gives 256, which is over 255, so the
-					// key is dropped.
+					// The first digit is always accepted. Later digits are checked by putting the
+					// key where the caret is: "25" plus '6' at the end gives 256, and '9' before
+					// "25" gives 925; both are over 255, so the key is dropped.
 					if(this.textBoxLength.Text != "")
 					{
-						if(Convert.ToInt16(this.textBoxLength.Text + e.KeyChar) > 255)
+						string text = this.textBoxLength.Text.Remove(this.textBoxLength.SelectionStart, this.textBoxLength.SelectionLength);
+						if(Convert.ToInt16(text.Insert(this.textBoxLength.SelectionStart, e.KeyChar.ToString())) > 255)
 						{
 							e.Handled = true;
 						}
@@ -730,19 +731,20 @@ namespace Multiband_OFDM_UWB
 		// drop down dialog, or no UI outside of the properties window.
 		public override System.Drawing.Design.UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
 		{
-			// Only tells the property grid how to show the editor; EditValue below still opens the
-			// form with ShowDialog.
-			return System.Drawing.Design.UITypeEditorEditStyle.DropDown;
+			// EditValue below opens the form with ShowDialog.
+			return System.Drawing.Design.UITypeEditorEditStyle.Modal;
 		}
 
 		// Edits the specified object's value using the editor style indicated by GetEditStyle.
 		public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			frmMacHeader form = new frmMacHeader((Sequence.MacHeader)value);
-			form.ShowDialog();
-			// Returns the same object that was passed in. After OK it has been changed in place;
-			// after Cancel it is unchanged.
-			return form.header;
+			using (frmMacHeader form = new frmMacHeader((Sequence.MacHeader)value))
+			{
+				form.ShowDialog();
+				// Returns the same object that was passed in. After OK it has been changed in place;
+				// after Cancel it is unchanged.
+				return form.header;
+			}
 		}
 	}
 }

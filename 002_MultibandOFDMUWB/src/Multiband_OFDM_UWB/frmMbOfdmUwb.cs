@@ -2492,16 +2492,17 @@ namespace Multiband_OFDM_UWB
 			SaveProject();
 		}
 
-		private void NewProject()
+		private bool NewProject()
 		{
 			// Check for unsaved project
 			DialogResult dialogResult = CheckSaveProject(MessageBoxButtons.YesNoCancel);
 			if (dialogResult == DialogResult.Cancel)
-				return;
+				return false;
 
 			// Clear project
 			ClearProject();
 			UpdateMainStatusBar();
+			return true;
 		}
 
 		private void ClearProject()
@@ -2546,8 +2547,12 @@ namespace Multiband_OFDM_UWB
 				{
 					try
 					{
-						// Clear previous project
-						NewProject();
+						// Clear previous project; Cancel at the save prompt keeps it
+						if (!NewProject())
+						{
+							stream.Close();
+							return;
+						}
 
 						string section, development, compliant, sequence;
 						using ( System.IO.TextReader tr = new System.IO.StreamReader(stream) )
@@ -2662,8 +2667,12 @@ namespace Multiband_OFDM_UWB
 			{
 				if ((stream = dialog.OpenFile()) != null)
 				{
-					// Clear previous project
-					NewProject();
+					// Clear previous project; Cancel at the save prompt keeps it
+					if (!NewProject())
+					{
+						stream.Close();
+						return;
+					}
 
 					uwbProject = new UwbProject();
 					if (uwbProject.Restore(stream))											// If Project file valid and restore successful

@@ -291,8 +291,8 @@ namespace Multiband_OFDM_UWB
 		{
             if (textBoxEnterScpiCommand.Text != "")
 			{
-				// Any exception from the hardware call is swallowed with no message, and nothing
-				// is added to either history.
+				// Any exception from the hardware call is shown in a message, and nothing is
+				// added to either history.
 				try
 				{
 					// The Player's Hardware property supplies the ARB, signal generator and
@@ -348,8 +348,9 @@ namespace Multiband_OFDM_UWB
                         listBoxQueryHistory.Items.Add(queryResponse);
                     }
 				}
-				catch
+				catch (Exception ex)
 				{
+					MessageBox.Show(this, ex.Message, "Error ", MessageBoxButtons.OK, MessageBoxIcon.Error);
 				}
 			}
 		}

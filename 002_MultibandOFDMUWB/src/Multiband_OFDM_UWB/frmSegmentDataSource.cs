@@ -421,10 +421,10 @@ namespace Multiband_OFDM_UWB
         #region Get Edit Style
 
         /// <summary>
-        /// Returns DropDown; EditValue below opens its own modal form regardless.
+        /// Returns Modal; EditValue below opens its own modal form.
         /// </summary>
         public override UITypeEditorEditStyle GetEditStyle( ITypeDescriptorContext context ) {
-            return UITypeEditorEditStyle.DropDown;
+            return UITypeEditorEditStyle.Modal;
         }
 
         #endregion
@@ -440,15 +440,16 @@ namespace Multiband_OFDM_UWB
 
             // Create Form & Load Data
 
-            frmSegmentDataSource form = new frmSegmentDataSource( ( SegmentDataSource )value );
+            using ( frmSegmentDataSource form = new frmSegmentDataSource( ( SegmentDataSource )value ) ) {
 
-            // Show Model Form
+                // Show Model Form
 
-            form.ShowDialog();
+                form.ShowDialog();
 
-            // Return Value to Parent Node
+                // Return Value to Parent Node
 
-            return form.dataSource;
+                return form.dataSource;
+            }
 
         }
 

@@ -225,8 +225,7 @@ namespace Multiband_OFDM_UWB
                 // Only Compliant's state is passed as the type flag; Development is always its
                 // opposite.
                 if( !wfCoreProject.AddSequence( textBoxSequenceAddName.Text, checkBoxSequenceAddCompliant.Checked, textBoxSequenceAddComment.Text ) ) {
-                    // Caught by the empty final handler, so the dialog stays open without a
-                    // message.
+                    // Caught by the final handler, which says so; the dialog stays open.
                     throw new Exception();
                 }
      
@@ -259,6 +258,7 @@ namespace Multiband_OFDM_UWB
 			}
 			catch( Exception ) 
 			{
+				MessageBox.Show( this, "Could not add the segment.", "Error ", MessageBoxButtons.OK, MessageBoxIcon.Error );
 			}
 		}
 

@@ -177,6 +177,7 @@ namespace Multiband_OFDM_UWB
             }
             catch
             {
+                MessageBox.Show(this, "Could not copy the segment.", "Error ", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
 

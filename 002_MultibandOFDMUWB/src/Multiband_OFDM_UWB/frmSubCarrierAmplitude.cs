@@ -182,6 +182,7 @@ namespace Multiband_OFDM_UWB
             // Cloning the arrays gives subCarrierAmp its own storage, separate from the working
             // copy. Setting modified and clearing calculated mark the new map as changed.
             this.subCarrierAmp.type = this.newSubCarrierAmp.type;
+            this.subCarrierAmp.filename = this.newSubCarrierAmp.filename;
             this.subCarrierAmp.subCarrierAmpMapBand0 = (double[])this.newSubCarrierAmp.subCarrierAmpMapBand0.Clone();
             this.subCarrierAmp.subCarrierAmpMapBand1 = (double[])this.newSubCarrierAmp.subCarrierAmpMapBand1.Clone();
             this.subCarrierAmp.subCarrierAmpMapBand2 = (double[])this.newSubCarrierAmp.subCarrierAmpMapBand2.Clone();
@@ -340,6 +341,7 @@ namespace Multiband_OFDM_UWB
                 case 0:
                     this.buttonDefault.BackColor = Color.LimeGreen;
                     this.textBoxFilename.Text = "";
+                    this.labelSubCarrierAmplitudeMapUserFile.Visible = this.textBoxFilename.Visible = false;
                     this.lastButtonSelected = this.buttonDefault;
                     break;
 
@@ -349,6 +351,7 @@ namespace Multiband_OFDM_UWB
                     // long path is in view.
                     this.textBoxFilename.Text = this.newSubCarrierAmp.filename;
                     this.textBoxFilename.Select(this.textBoxFilename.Text.Length, 0);
+                    this.labelSubCarrierAmplitudeMapUserFile.Visible = this.textBoxFilename.Visible = true;
                     this.lastButtonSelected = this.buttonUserDefined;
                     break;
 
