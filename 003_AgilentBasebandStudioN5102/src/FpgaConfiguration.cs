@@ -1815,6 +1815,8 @@ namespace Agilent.BasebandStudio.N5102
 
             m_locked = false;
 
+            if (status != 0) throw new System.Exception("Error writing the register: " + status.ToString());
+
             debug_print(string.Format("write reg({0:G}, {1:G}, {2:G}, {3:X}) <= {4:G}", m_fpga_info[fpga_id].SSIO_chip_select, page, reg_length, reg_addr, val));
 
         }
@@ -1857,6 +1859,8 @@ namespace Agilent.BasebandStudio.N5102
 
             int status = pSSIO_driver.register_read((uint)reg_addr, val);
 
+            m_locked = false;
+
 
 
             System.Console.WriteLine("HandleError: " + status.ToString());
@@ -1868,8 +1872,6 @@ namespace Agilent.BasebandStudio.N5102
 
 
             debug_print(string.Format("read reg({0:G}, {1:G}, {2:G}, {3:X}) => {4:G}", m_fpga_info[fpga_id].SSIO_chip_select, page, reg_length, reg_addr, *val));
-
-            m_locked = false;
 
         }
 
@@ -2238,7 +2240,7 @@ namespace Agilent.BasebandStudio.N5102
 
 
 
-                return 1;
+                throw new Exception("Failed to convert the string to a value.");
 
             }
 
@@ -2359,7 +2361,7 @@ namespace Agilent.BasebandStudio.N5102
         public virtual string[] getUnits()
         {
 
-            string[] units = new string[] { "n", "p" };
+            string[] units = new string[] { "p", "n" };
 
             return units;
 
@@ -2542,7 +2544,7 @@ namespace Agilent.BasebandStudio.N5102
 
 
 
-                return 1;
+                throw new Exception("Failed to convert the string to a value.");
 
             }
 

@@ -127,6 +127,7 @@ namespace Agilent.BasebandStudio.N5102
 			NumericFormat = state.NumericFormat;
 			ParallelSignalMapping = state.ParallelSignalMapping;
 			SerialSignalMapping = state.SerialSignalMapping;
+			FrameDelay = state.FrameDelay;
 			PortConfiguration = state.PortConfiguration;
 			ReferenceFrequency = state.ReferenceFrequency;
 			ReferenceSource = state.ReferenceSource;
@@ -790,7 +791,7 @@ namespace Agilent.BasebandStudio.N5102
 			{
 				m_rotation = value;
 				m_rotation = limit( 360, 0, m_rotation);
-				do_setGain();
+				do_setScale();
 				mOnDsimSettingChange(N5102Properites.Rotation);
             }
 		}
@@ -908,6 +909,7 @@ namespace Agilent.BasebandStudio.N5102
 
         private void StartPolling()
         {
+            m_Driver.PollingStatusEvent -= new N5102PollingStatusEventHandler(  mOnStatusChange);
             m_Driver.PollingStatusEvent += new N5102PollingStatusEventHandler(  mOnStatusChange);
             if (m_pollTimer == null)
             {
@@ -1011,6 +1013,7 @@ namespace Agilent.BasebandStudio.N5102
 					m_logicType.ToString(),
 					m_portConfiguration.ToString(),mapType) )
 				{
+					m_Driver.blankStatus(false);
 					ASSERT( false );
 					return false;
 				}
@@ -1021,6 +1024,7 @@ namespace Agilent.BasebandStudio.N5102
 					m_logicType.ToString(),
 					m_portConfiguration.ToString(),mapType))
 				{
+                    m_Driver.blankStatus(false);
                     ASSERT(false);
                     return false;
                 }
@@ -1737,7 +1741,7 @@ namespace Agilent.BasebandStudio.N5102
 				cps = 1;
 				intCps = 4;
 			}
-			else if (ParallelSignalMapping == N5102ParallelSignalMapping.Real_IF_to_Real_IF)
+			else if (port_config == N5102PortConfiguration.Parallel && ParallelSignalMapping == N5102ParallelSignalMapping.Real_IF_to_Real_IF)
 			{
 				intCps = 2;
 				cps = 1;
@@ -2310,7 +2314,7 @@ namespace Agilent.BasebandStudio.N5102
 			double minClockSkew = -clockSkewLimit;
 
 			// Normalize value this to an integer equal to the precision
-			int clockSkewMultiple = Convert.ToInt32( Math.Floor( m_clockSkew * m_clockRate * 256.0 + 0.5 ) );
+			int clockSkewMultiple = Convert.ToInt32( Math.Floor( Math.Max( minClockSkew, Math.Min( clockSkewLimit, m_clockSkew ) ) * m_clockRate * 256.0 + 0.5 ) );
 			double resolution		= getClockSkewResolution();
 			double limitedClockSkew = clockSkewMultiple * resolution;
 

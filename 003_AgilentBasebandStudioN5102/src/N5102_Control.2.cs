@@ -583,7 +583,7 @@ namespace Agilent.BasebandStudio.N5102
 			int i;
 			for(i=0; i<20; i++)
 			{
-				Thread.Sleep(new TimeSpan(100));
+				Thread.Sleep(TimeSpan.FromMilliseconds(100));
 				if(this.getLockStatus() == true)
 				{
 					break;
@@ -591,7 +591,7 @@ namespace Agilent.BasebandStudio.N5102
 			}
 			for(i=0; i<20; i++)
 			{
-				Thread.Sleep(new TimeSpan(100));
+				Thread.Sleep(TimeSpan.FromMilliseconds(100));
 				if(this.getLockStatus() == true)
 				{
 					break;
@@ -599,7 +599,7 @@ namespace Agilent.BasebandStudio.N5102
 			}
 			for(i=0; i<20; i++)
 			{
-				Thread.Sleep(new TimeSpan(100));
+				Thread.Sleep(TimeSpan.FromMilliseconds(100));
 				if(this.getLockStatus() == true)
 				{
 					return (true);

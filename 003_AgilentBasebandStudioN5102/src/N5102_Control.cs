@@ -48,7 +48,7 @@ namespace Agilent.BasebandStudio.N5102
 		private static StatusRegisterInfo[] N5102_apps_status_info = {
 				new StatusRegisterInfo(false, (UInt32)OnePath.eOSG_EVT_STAT_N5102_FIFO_IN_OF,
 			    "Resampler input FIFO overflow."),
-				new StatusRegisterInfo(false, (UInt32)OnePath.eOSG_EVT_STAT_N5102_FIFO_IN_OF,
+				new StatusRegisterInfo(false, (UInt32)OnePath.eOSG_EVT_STAT_N5102_FIFO_IN_UF,
 				"Resampler input FIFO underflow."),
 
 				new StatusRegisterInfo(false,
@@ -166,11 +166,15 @@ namespace Agilent.BasebandStudio.N5102
 
 		public void LoadFpgaFile(string file, bool isApps) 
 		{
+			bool success;
 			if (isApps) {
-				loadFpga(1, file, true);
+				success = loadFpga(1, file, true);
 			}
 			else {
-				loadFpga(2, file, true);
+				success = loadFpga(2, file, true);
+			}
+			if (!success) {
+				throw new Exception("Failed to load the FPGA image " + file + ".");
 			}
 		}
 

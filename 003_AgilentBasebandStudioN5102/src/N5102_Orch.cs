@@ -390,8 +390,8 @@ private void resetDCMs() {
                 }
             }
 
-            // now set up the interleaved mode for different signal mappings
-            switch (par_map) {
+            // now set up the interleaved mode for the signal mapping of the chosen port
+            switch (connection_type == N5102PortConfiguration.Parallel ? par_map : N5102ParallelSignalMapping.IQ_to_IQ) {
                 case N5102ParallelSignalMapping.Real_IF_to_Real_IF: {
                     writeRegister(N5102ControlRegister.INTERLEAVE_REGISTER, IQ_INTERLEAVE_Q_FIRST);
                     break;
@@ -408,7 +408,7 @@ private void resetDCMs() {
                 }
             }
 
-            switch (ser_map) {
+            switch (connection_type == N5102PortConfiguration.Serial ? ser_map : N5102SerialSignalMapping.IQ_to_IQ) {
                 case N5102SerialSignalMapping.IQ_to_Sample_Interleaved_IQ:{
                     writeRegister(N5102ControlRegister.INTERLEAVE_REGISTER, IQ_INTERLEAVE_I_FIRST);                  /* sample interleaved clock with I data first */
                     break;

@@ -13,7 +13,8 @@ namespace Agilent.BasebandStudio.N5102
         eOSG_EVT_STAT_N5102_DATA_CLIP,
         eOSG_EVT_STAT_N5102_REF_CLK_LOS,
         eOSG_EVT_STAT_MEAS_FIFO_IN_UF,
-        eOSG_EVT_STAT_MEAS_FIFO_IN_OF
+        eOSG_EVT_STAT_MEAS_FIFO_IN_OF,
+        eOSG_EVT_STAT_N5102_FIFO_IN_UF
     }
 
     /// <summary>

@@ -359,8 +359,11 @@ namespace Agilent.BasebandStudio.N5102
             if (m_reg_length > 32)
                 return Convert.ToInt16(SSIO_Error.SSIO_ERR__NOT_ENOUGH_DATA);
 
-            if (m_reg_length == 0)
+            if (m_reg_length == REG_LEN_NOT_SET)
+            {
                 Console.Write("stop!\n");
+                return Convert.ToInt16(SSIO_Error.SSIO_ERR__NOT_ENOUGH_DATA);
+            }
 
             int num_bytes = Convert.ToInt32((m_reg_length - 1) / 8) + 1;
             byte[] out_dataBytes = new byte[num_bytes];
@@ -375,7 +378,7 @@ namespace Agilent.BasebandStudio.N5102
         //chip select
         public int register_write(uint reg_addr, UInt16 out_data)
         {
-            if (m_reg_length > 16)
+            if (m_reg_length > 16 || m_reg_length == REG_LEN_NOT_SET)
                 return Convert.ToInt16(SSIO_Error.SSIO_ERR__NOT_ENOUGH_DATA);
 
             int num_bytes = Convert.ToInt32((m_reg_length - 1) / 8) + 1;
@@ -418,9 +421,12 @@ namespace Agilent.BasebandStudio.N5102
 
         public void serial_word(byte[] data_buffer, int num_bytes, bool lsb_first, bool fWord)
         {
-            set_register_length(Convert.ToUInt32(num_bytes * 8));
+            // The data goes out in words of 8 bytes: pad the end of the data with zeros
+            byte[] padded = new byte[(num_bytes + 7) / 8 * 8];
+            Array.Copy(data_buffer, padded, num_bytes);
+            set_register_length(Convert.ToUInt32(padded.Length * 8));
             send_instruction(SSIO_Instruction.SER_WRITE);
-            send_serial_word(data_buffer, num_bytes, lsb_first, fWord);
+            send_serial_word(padded, padded.Length, lsb_first, fWord);
         }
 
         private StreamingBuffer recurseTransferBlk(int blkLen)
@@ -514,7 +520,9 @@ namespace Agilent.BasebandStudio.N5102
             int padLen = 8 - (iLen % 8);
             iLen += padLen;
             StreamingBuffer sBuf = Session.AllocStreamingBuffer(iLen);
-            prog_image.Read(sBuf.Bytes, 0, iLen);
+            int count, read = 0;
+            while ((count = prog_image.Read(sBuf.Bytes, read, iLen - read)) > 0)
+                read += count;
             if(revBits)
             {
                 for (int dataIdx = 0; dataIdx < (iLen - padLen); dataIdx++) { sBuf.Bytes[dataIdx] = reverse_bits(sBuf.Bytes[dataIdx]); }
@@ -533,6 +541,7 @@ namespace Agilent.BasebandStudio.N5102
             {
                 Thread.Sleep(new TimeSpan(10));
             };
+            Session.EndStreamToU2(asyncResult);
 
             //off High speed fixed rate...		
             UART_PROG_STAT_REG = 0x0;

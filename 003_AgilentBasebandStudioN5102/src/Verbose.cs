@@ -56,6 +56,9 @@ namespace Agilent.BasebandStudio.N5102
 		{
 			if (mIsVerboseDebuging)
 			{
+				if (m_file == null) {
+					initialize();
+				}
 			    m_file.WriteLine(s);
 				m_file.Flush();
 			}

@@ -38,6 +38,9 @@ namespace Agilent.BasebandStudio.N5101A
 
         public bool IsOpen { get; private set; }
 
+        /// <summary>The last block streamed to the card.</summary>
+        public byte[] Streamed { get; private set; }
+
         public void Open()
         {
             IsOpen = true;
@@ -89,6 +92,8 @@ namespace Agilent.BasebandStudio.N5101A
         {
             lock (sync)
             {
+                Streamed = new byte[count];
+                Array.Copy(buffer.Bytes, offset, Streamed, 0, count);
                 for (int i = 0; i < count; i++)
                     module.Receive(buffer.Bytes[offset + i]);
             }

@@ -7,6 +7,7 @@ namespace Agilent.BasebandStudio.N5101A
     {
         const int SSIO_CS = 0, CONFIG_WRITE_REG = 10, CONFIG_READ_REG = 11, NUM_FPGAS = 3;
         const int PAR_WRITE = 0x0F, PAR_READ = 0x2F, SER_WRITE = 0x4F, DATA = 0x60;
+        const int APPS_CS = 1, VCO_PAGE = 1, LOCK_REG = 0xCC, FREQ_LOAD_REG = 0x1CB, LOCK_MS = 20;
 
         readonly Dictionary<long, uint> regs = new Dictionary<long, uint>();
         readonly Queue<byte> rx = new Queue<byte>();
@@ -15,6 +16,7 @@ namespace Agilent.BasebandStudio.N5101A
         int pending;        // bytes still to come for the command being received
         int cs, page, reg, instruction;
         uint length;
+        System.DateTime lockedAt;     // the PLL locks a while after a new frequency is loaded
 
         public N5102Module()
         {
@@ -90,7 +92,8 @@ namespace Agilent.BasebandStudio.N5101A
             int n = (int)((length + 7) / 8);
             if (instruction == PAR_READ)
             {
-                uint v = Get(cs, page, reg);
+                bool unlocked = cs == APPS_CS && page == VCO_PAGE && reg == LOCK_REG && System.DateTime.Now < lockedAt;
+                uint v = unlocked ? 1u : Get(cs, page, reg);
                 for (int i = 0; i < n; i++)
                     rx.Enqueue(i < 4 ? (byte)(v >> (8 * i)) : (byte)0);
                 return;
@@ -125,6 +128,8 @@ namespace Agilent.BasebandStudio.N5101A
                 for (int i = 1; i < command.Count - 1 && i <= 4; i++)
                     v |= (uint)command[i] << (8 * (i - 1));
                 Set(cs, page, reg, v);
+                if (cs == APPS_CS && page == VCO_PAGE && reg == FREQ_LOAD_REG)
+                    lockedAt = System.DateTime.Now.AddMilliseconds(LOCK_MS);
                 if (cs == SSIO_CS && page == 0 && reg == CONFIG_WRITE_REG)
                     Configure(v);
             }
