@@ -995,7 +995,7 @@ namespace Agilent.BasebandStudio.N5102
 
                 // Entry to filter the properties to be exposed in the property sheet
 
-                if (-1 == globalizedExclusionList.IndexOf(element.DisplayName))
+                if (!System.Text.RegularExpressions.Regex.IsMatch(globalizedExclusionList, @"\b" + System.Text.RegularExpressions.Regex.Escape(element.DisplayName) + @"\b"))
                 {
 
                     globalizedProps.Add(new CustomPropertyDescriptor(element));

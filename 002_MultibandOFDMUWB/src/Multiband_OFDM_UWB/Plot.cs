@@ -173,7 +173,7 @@ namespace Multiband_OFDM_UWB
             g.DrawLine(gridPen, axisRect.Left-5, zeroY, axisRect.Right, zeroY);
 
             g.DrawString(axisLabel,  fnt, txtBrush, axisRect.Left-20, axisRect.Height/2+axisRect.Top-5, sf);
-            g.DrawString(time_units, fnt, txtBrush, axisRect.Left + axisRect.Width/2, axisRect.Bottom + 25);
+            g.DrawString(time_units, fnt, txtBrush, axisRect.Left + axisRect.Width/2, axisRect.Bottom + 25, sf);
 
 
             // draw the axis lines last so they show over the grid
