@@ -58,21 +58,18 @@ namespace CustomPropertyGrid
 		public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
 			// only the unfiltered set is kept in customProps
-			PropertyDescriptorCollection props = (attributes == null) ? customProps : null;
-			if(props == null)
+			if(attributes == null)
+				return GetProperties();
+
+			// grab properties
+			PropertyDescriptorCollection bProps = TypeDescriptor.GetProperties(this, attributes, true);
+
+			PropertyDescriptorCollection props = new PropertyDescriptorCollection(null);
+
+			// return extended props
+			foreach(PropertyDescriptor prop in bProps)
 			{
-				// grab properties
-				PropertyDescriptorCollection bProps = TypeDescriptor.GetProperties(this, attributes, true);
-
-				props = new PropertyDescriptorCollection(null);
-
-				// return extended props
-				foreach(PropertyDescriptor prop in bProps)
-				{
-					props.Add(new CustomPropertyDescriptor(prop));
-				}
-				if(attributes == null)
-					customProps = props;
+				props.Add(new CustomPropertyDescriptor(prop));
 			}
 			
 			return props;
