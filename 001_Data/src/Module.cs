@@ -207,10 +207,7 @@ internal class Module
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig), SuppressUnmanagedCodeSecurity]
     public static extern unsafe int CopyBlock(void* destination, uint size, void* source);
 
-    public static
-    unsafe
-    sbyte*
-    StringToCharStar (string s)
+    public static unsafe sbyte* StringToCharStar (string s)
     {
         int index;
         int length = s.Length;

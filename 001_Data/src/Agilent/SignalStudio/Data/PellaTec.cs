@@ -34,7 +34,7 @@ namespace Agilent.SignalStudio.Data
 
         public unsafe void* GetWorkingPntr ()
         {
-            return (void*) this.headerInfo;
+            return this.headerInfo;
         }
 
         public unsafe void SetRate (double rate)
@@ -86,7 +86,7 @@ namespace Agilent.SignalStudio.Data
         {
             sbyte* nativeText = Module.StringToCharStar(text);
             Module.HeaderInfoSetText(this.headerInfo, nativeText);
-            Module.delete((void*) nativeText);
+            Module.delete(nativeText);
         }
 
         public unsafe int GetTextSize ()
@@ -169,8 +169,8 @@ namespace Agilent.SignalStudio.Data
                     Module.delete(pMemory);
             }
             this.exporter = nativeExporter;
-            Module.delete((void*) nativeFilename);
-            Module.delete((void*) nativeOption);
+            Module.delete(nativeFilename);
+            Module.delete(nativeOption);
         }
     }
     
@@ -205,8 +205,8 @@ namespace Agilent.SignalStudio.Data
                     Module.delete(pMemory);
             }
             this.exporter = nativeExporter;
-            Module.delete((void*) nativeFilename);
-            Module.delete((void*) nativeOption);
+            Module.delete(nativeFilename);
+            Module.delete(nativeOption);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -269,7 +269,7 @@ namespace Agilent.SignalStudio.Data
             sbyte* buffer = (sbyte*) Module.@new((uint)(MaxLen + 1));
             Module.ImporterGetLastError(this.importer, buffer, MaxLen);
             string str = new string(buffer);
-            Module.delete((void*) buffer);
+            Module.delete(buffer);
             return str;
         }
 
@@ -324,7 +324,7 @@ namespace Agilent.SignalStudio.Data
             sbyte* buffer = (sbyte*) Module.@new((uint)(MaxLen + 1));
             Module.ImporterGetLastError((Importer*) this.importer, buffer, MaxLen);
             string str = new string(buffer);
-            Module.delete((void*) buffer);
+            Module.delete(buffer);
             return str;
         }
 
