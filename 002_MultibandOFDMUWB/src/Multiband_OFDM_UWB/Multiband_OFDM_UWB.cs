@@ -571,7 +571,7 @@ namespace Multiband_OFDM_UWB
                 wfFormat.UseMarkers = true;
                 wfFormat.MarkerFileName = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 
-                if (UwbProject.destFilename == (String)null || UwbProject.destFilename == "")
+                if (UwbProject.destFilename == null || UwbProject.destFilename == "")
                 {
                     wf.ArbDestinitionFileName = "UwbDefault";
                 }
@@ -591,13 +591,13 @@ namespace Multiband_OFDM_UWB
                     wf.CrestFactor = UwbProject.manualCrestFactor;
                 }
                 wf.MirrorSpectrum = UwbProject.mirrorSpectrum;
-                Agilent.SignalStudio.Toolkit.AWG520 awg = (Agilent.SignalStudio.Toolkit.AWG520)(Agilent.SignalStudio.Toolkit.ArbWaveformGenerator)tk.Hardware.ArbGenerator;
+                Agilent.SignalStudio.Toolkit.AWG520 awg = (Agilent.SignalStudio.Toolkit.AWG520)tk.Hardware.ArbGenerator;
                 awg.Corrections.ApplyOnDownload = UwbProject.Toolkit.corrections;
                 if (UwbProject.Toolkit.corrections)
                 {
                      awg.Corrections.AutoGenerateCorrection = UwbProject.Toolkit.autoGenerateCorrection;
                 }
-                awg.Corrections.DisableAnalyzerDisplay = (bool)UwbProject.Toolkit.psaDisplayDisable;
+                awg.Corrections.DisableAnalyzerDisplay = UwbProject.Toolkit.psaDisplayDisable;
                 if (UwbProject.Toolkit.optimizeCorrections == UwbProjectCorrections.OptimizeCorrectionsType.Accuracy)
                 {
                     awg.Corrections.Optimization = OptimizeMode.Total;
@@ -628,15 +628,15 @@ namespace Multiband_OFDM_UWB
                     awg.CustomFilterBandwidth = UwbProject.Arb.customFilterBandwidth*1e6;
                 }
                 SignalGenerator psg = tk.Hardware.SignalGenerator;
-                psg.Frequency = (double)UwbProject.Psg.carrierFrequency * 1e6 * (1f + UwbProject.Impairments.frequencyError / 1e6f);
+                psg.Frequency = UwbProject.Psg.carrierFrequency * 1e6 * (1f + UwbProject.Impairments.frequencyError / 1e6f);
                 psg.FrequencyOffset = UwbProject.Psg.carrierFrequencyOffset;
-                psg.Amplitude = (double)UwbProject.Psg.powerLevel;
-                psg.AmplitudeOffset = (double)UwbProject.Psg.powerLevelOffset;
+                psg.Amplitude = UwbProject.Psg.powerLevel;
+                psg.AmplitudeOffset = UwbProject.Psg.powerLevelOffset;
                 psg.AlcEnabled = UwbProject.Psg.alcOn;
                 psg.AlcLoopBandwidth = UwbProject.Psg.ConvertToAlcLoopBandwidth(UwbProject.Psg.alcBandwidth);
-                psg.AttenHoldEnabled = (bool)UwbProject.Psg.attenuationHold;
-                psg.Attenuation = (double)UwbProject.Psg.attenuation;
-                psg.AlcLevel = (double)UwbProject.Psg.alcLevel;
+                psg.AttenHoldEnabled = UwbProject.Psg.attenuationHold;
+                psg.Attenuation = UwbProject.Psg.attenuation;
+                psg.AlcLevel = UwbProject.Psg.alcLevel;
                 if (UwbProject.Psg.powerSearchMode == UwbProjectPsg.PowerSearchModeType.Auto)
                 {
                     psg.PowerSearchMode = PowerSearchMode.Auto;
@@ -661,14 +661,14 @@ namespace Multiband_OFDM_UWB
                 {
                     psg.RfDuringPowerSearch = RFDuringPowerSearch.SameAsCurrent;
                 }
-                psg.RfOutputEnabled = (bool)UwbProject.Psg.outputRfOn;
-                psg.RfModulationEnabled = (bool)UwbProject.Psg.outputModOn;
-                psg.IQEnabled = (bool)UwbProject.Psg.iqEnable;
-                psg.IqAdjustmentsEnabled = (bool)UwbProject.Psg.iqAdjustmentEnable;
-                psg.IOffset = (double)UwbProject.Psg.iOffset;
-                psg.QOffset = (double)UwbProject.Psg.qOffset;
-                psg.IQSkew = (double)UwbProject.Psg.iqSkew;
-                psg.QuadratureSkew = (double)0.0f;
+                psg.RfOutputEnabled = UwbProject.Psg.outputRfOn;
+                psg.RfModulationEnabled = UwbProject.Psg.outputModOn;
+                psg.IQEnabled = UwbProject.Psg.iqEnable;
+                psg.IqAdjustmentsEnabled = UwbProject.Psg.iqAdjustmentEnable;
+                psg.IOffset = UwbProject.Psg.iOffset;
+                psg.QOffset = UwbProject.Psg.qOffset;
+                psg.IQSkew = UwbProject.Psg.iqSkew;
+                psg.QuadratureSkew = 0.0;
                 if (UwbProject.Psg.pulseModeOn)
                 {
                     psg.SCPICommand(":PULM:STAT ON");
@@ -694,7 +694,7 @@ namespace Multiband_OFDM_UWB
             if (UwbProject.Psg.autoDutyCycle)
             {
                 float desiredPowerLevel = UwbProject.Psg.powerLevel + UwbProject.Psg.packetDutyCycle;
-                float desiredAttenuation = UwbProject.Psg.packetDutyCycle - ((float)0.5) - desiredPowerLevel;
+                float desiredAttenuation = UwbProject.Psg.packetDutyCycle - 0.5f - desiredPowerLevel;
                 desiredAttenuation = (float)Math.Floor(desiredAttenuation / 5) * 5;
                 psg.SCPICommand(":POW:ATT " + desiredAttenuation.ToString() + " DB");
                 psg.SCPICommand(":POW " + desiredPowerLevel.ToString() + " DBM");
