@@ -811,17 +811,17 @@ namespace Multiband_OFDM_UWB
             {
                 if ((double)value >= 1000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000.0).ToString() + " GHz";
+                    return ((double)value / 1000.0).ToString() + " GHz";
                 }
                 else if ((double)value >= 1.0)
                 {
-                    return Convert.ToDouble((double)value).ToString() + " MHz";
+                    return ((double)value).ToString() + " MHz";
                 }
                 else if ((double)value >= 0.001)
                 {
-                    return Convert.ToDouble(((double)value) * 1000.0).ToString() + " kHz";
+                    return ((double)value * 1000.0).ToString() + " kHz";
                 }
-                return Convert.ToDouble(((double)value) * 1000000.0).ToString() + " Hz";
+                return ((double)value * 1000000.0).ToString() + " Hz";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -883,17 +883,17 @@ namespace Multiband_OFDM_UWB
             {
                 if ((double)value >= 1000000000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000000000.0).ToString() + " GHz";
+                    return ((double)value / 1000000000.0).ToString() + " GHz";
                 }
                 else if ((double)value >= 1000000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000000.0).ToString() + " MHz";
+                    return ((double)value / 1000000.0).ToString() + " MHz";
                 }
                 else if ((double)value >= 1000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000.0).ToString() + " kHz";
+                    return ((double)value / 1000.0).ToString() + " kHz";
                 }
-                return Convert.ToDouble((double)value).ToString() + " Hz";
+                return ((double)value).ToString() + " Hz";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -953,7 +953,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " dB";
+                return ((float)value).ToString() + " dB";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -992,7 +992,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " dBm";
+                return ((float)value).ToString() + " dBm";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -1031,7 +1031,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " ppm";
+                return ((float)value).ToString() + " ppm";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -1070,7 +1070,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " deg";
+                return ((float)value).ToString() + " deg";
             }
             return base.ConvertTo(context, culture, value, destType);
         }

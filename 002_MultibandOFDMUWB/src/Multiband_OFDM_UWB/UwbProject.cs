@@ -32,12 +32,12 @@ namespace Multiband_OFDM_UWB
 				// If voltage levels is greater than one Volt, then display it as volts.
 				if(Math.Abs(voltage) >= 1.0f)
 				{
-					return System.Convert.ToSingle(voltage).ToString() + " Volts";
+					return voltage.ToString() + " Volts";
 				}
 				// Else display the voltage as mV.
 				else
 				{
-					return System.Convert.ToSingle( voltage * 1000.0f ).ToString() + " mV";
+					return ( voltage * 1000.0f ).ToString() + " mV";
 				}
 			}
 			return base.ConvertTo (context, culture, value, destType);
@@ -57,8 +57,7 @@ namespace Multiband_OFDM_UWB
 				if(m.Index > 0)
 				{
 					delimit = delimit.Substring(0, m.Index);
-					float volts = (System.Convert.ToSingle(delimit) / 1000.0f );
-					return volts;
+					return (System.Convert.ToSingle(delimit) / 1000.0f );
 				}
 
 				// Then see if there is a V
@@ -67,15 +66,13 @@ namespace Multiband_OFDM_UWB
 				if(m.Index > 0)
 				{
 					delimit = delimit.Substring(0, m.Index);
-					float volts = System.Convert.ToSingle(delimit);
-					return volts;
+					return System.Convert.ToSingle(delimit);
 				}
 
 				// Else assume it is just a numeric single value
 				else
 				{
-					float volts = System.Convert.ToSingle(value);
-					return volts;
+					return System.Convert.ToSingle(value);
 				}
 			}
 			return base.ConvertFrom(context, culture, value); 
@@ -100,7 +97,7 @@ namespace Multiband_OFDM_UWB
 			{
 				System.Single percentage = (System.Single)value;
 
-				return System.Convert.ToSingle(percentage).ToString() + " %";
+				return percentage.ToString() + " %";
 			}
 			return base.ConvertTo (context, culture, value, destType);
 		}
@@ -119,15 +116,13 @@ namespace Multiband_OFDM_UWB
 				if(m.Index > 0)
 				{
 					delimit = delimit.Substring(0, m.Index);
-					float volts = System.Convert.ToSingle(delimit);
-					return volts;
+					return System.Convert.ToSingle(delimit);
 				}
 
 				// Else assume it is just a numeric single value
 				else
 				{
-					float volts = System.Convert.ToSingle(value);
-					return volts;
+					return System.Convert.ToSingle(value);
 				}
 			}
 			return base.ConvertFrom(context, culture, value); 
