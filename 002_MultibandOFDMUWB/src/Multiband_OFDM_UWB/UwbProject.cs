@@ -490,14 +490,14 @@ namespace Multiband_OFDM_UWB
 			WfCore.output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename;
 			WfCore.marker_output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 			WfCore.response_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectResponseFilename;
-			WfCore.iq_phase_scew = (float) Impairments.iQPhaseSkew * (float) (Math.PI/180.0f);
+			WfCore.iq_phase_scew = Impairments.iQPhaseSkew * (float) (Math.PI/180.0f);
 			if(Impairments.iQAmplitudeImbalance <= 0)
 			{
 				WfCore.iq_amplitude_imbalance = 1.0f;
 			}
 			else
 			{
-				WfCore.iq_amplitude_imbalance = 1.0f / (float) Impairments.iQAmplitudeImbalance;
+				WfCore.iq_amplitude_imbalance = 1.0f / Impairments.iQAmplitudeImbalance;
 			}
 
 			int count=0;
@@ -829,9 +829,7 @@ namespace Multiband_OFDM_UWB
 
 				// Try to do the calculation
 				try {
-					string testString;
-					testString = ConfigData.appTempPath + ConfigData.wfCoreProjectFilename;
-					projectCalc( testString ,callback);
+					projectCalc( ConfigData.appTempPath + ConfigData.wfCoreProjectFilename ,callback);
 
 					// Read the response file
 					if(ReadCalculateResponses(false) == false)
@@ -864,9 +862,7 @@ namespace Multiband_OFDM_UWB
 
 				// Try to do the calculation
 				try {
-					string testString;
-					testString = ConfigData.appTempPath + ConfigData.wfCoreProjectFilename;
-					projectCalcSize( testString ,callback);
+					projectCalcSize( ConfigData.appTempPath + ConfigData.wfCoreProjectFilename ,callback);
 
 					// Read the response file
 					if(ReadCalculateResponses(true) == false)
@@ -1029,7 +1025,7 @@ namespace Multiband_OFDM_UWB
 								try
 								{
 									autoCrestFactor = (float) Math.Round(
-										(double) System.Convert.ToSingle(response[1]),1);
+										System.Convert.ToSingle(response[1]),1);
 								}
 								catch
 								{
