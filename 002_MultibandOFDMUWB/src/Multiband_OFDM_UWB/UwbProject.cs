@@ -295,7 +295,7 @@ namespace Multiband_OFDM_UWB
 			UwbProject.Arb.maxAmplitude = 1.6f;
 			UwbProject.Arb.sampleClockRate = 960.0;
 			UwbProject.Arb.sampleClockSource = UwbProjectArb.SampleClockSourceType.Internal;
-			UwbProject.Arb.extRecontructionFilter = 5;
+			UwbProject.Arb.extRecontructionFilter = UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_450;
 			UwbProject.Arb.customFilterBandwidth = 450.0;
 
 			// Setup the default info for PSG fields
@@ -334,8 +334,8 @@ namespace Multiband_OFDM_UWB
 			UwbProject.Impairments.frequencyError = 0.0f;
 
 			// Setup the defaults for WfCore project fields
-			UwbProject.WfCore.version = "0.001";
-			UwbProject.WfCore.project = 0;
+			UwbProject.WfCore.version = WfCoreProject.DEFAULT_VERSION;
+			UwbProject.WfCore.project = WfCoreProject.DEFAULT_PROJECT;
 			UwbProject.WfCore.output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename;
 			UwbProject.WfCore.marker_output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 			UwbProject.WfCore.response_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectResponseFilename;
@@ -485,8 +485,8 @@ namespace Multiband_OFDM_UWB
 		private bool Update()
 		{
 			// Initialize the Project Info
-			WfCore.version = "0.001";
-			WfCore.project = 0;
+			WfCore.version = WfCoreProject.DEFAULT_VERSION;
+			WfCore.project = WfCoreProject.DEFAULT_PROJECT;
 			WfCore.output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename;
 			WfCore.marker_output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 			WfCore.response_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectResponseFilename;
@@ -517,14 +517,14 @@ namespace Multiband_OFDM_UWB
 				if(sequence.sequenceTotalDataLength < 0)
 				{
 					// Let streaming mode handle this
-					sequence.payload_file_send_mode = 0;
+					sequence.payload_file_send_mode = Sequence.PAYLOAD_FILE_SEND_MODE_SEND_UNTIL_DONE;
 					sequence.total_payload_length = 0;
 					sequence.payload_length_per_packet = (int) sequence.payloadDataLength;
 					sequence.number_repeats = 0;
 				}
 				else
 				{
-					sequence.payload_file_send_mode = 1;
+					sequence.payload_file_send_mode = Sequence.PAYLOAD_FILE_SEND_MODE_REPEAT_FILE;
 					sequence.total_payload_length = sequence.sequenceTotalDataLength;
 					sequence.payload_length_per_packet = (int) sequence.payloadDataLength;
 					if((sequence.sequenceTotalDataLength == 0) || (sequence.payloadDataLength == 0))
@@ -549,18 +549,18 @@ namespace Multiband_OFDM_UWB
 				sequence.data_rate = sequence.payloadDataRate;
 				sequence.number_ce_symbols = sequence.ceSymbolsLength;
 
-				if(sequence.packetMode == 0)
+				if(sequence.packetMode == Sequence.PACKETMODE_STANDARD)
 				{
-					sequence.standard_vs_streaming = 0;
+					sequence.standard_vs_streaming = Sequence.STANDARD_PACKET;
 				}
 				else
 				{
-					sequence.standard_vs_streaming = 1;
+					sequence.standard_vs_streaming = Sequence.STREAMING_PACKET;
 				}
 
 				if(sequence.plcpHeaderLength == 0)
 				{
-					sequence.number_plcp_header_symbols = 65535;
+					sequence.number_plcp_header_symbols = Sequence.NUMBER_PLCP_HEADER_SYMBOLS_NORMAL;
 				}
 				else
 				{
@@ -648,40 +648,40 @@ namespace Multiband_OFDM_UWB
 
 				switch(sequence.segmentDataSource.type)
 				{
-					case 0:
-						sequence.payload_gen_method = 1;
+					case Sequence.SegmentDataSource.USERFILE:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_READ_FROM_FILE;
 						sequence.payload_filename = sequence.segmentDataSource.filename;
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 4:
-						sequence.payload_gen_method = 4;
+					case Sequence.SegmentDataSource.ALLONES:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_ALL_1;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 5:
-						sequence.payload_gen_method = 5;
+					case Sequence.SegmentDataSource.ALLZEROS:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_ALL_0;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 3:
-						sequence.payload_gen_method = 2;
+					case Sequence.SegmentDataSource.ALTONESZEROS:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_ALT_1_AND_0;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 1:
-						sequence.payload_gen_method = 3;
+					case Sequence.SegmentDataSource.PN15CODE:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_PSEUDO_RANDOM;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 15;
@@ -701,8 +701,8 @@ namespace Multiband_OFDM_UWB
 						}
 						break;
 
-					case 2:
-						sequence.payload_gen_method = 3;
+					case Sequence.SegmentDataSource.PN9CODE:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_PSEUDO_RANDOM;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 9;
@@ -723,13 +723,13 @@ namespace Multiband_OFDM_UWB
 						break;
 				}
 
-				if(sequence.macHeader.type == 2)
+				if(sequence.macHeader.type == Sequence.MacHeader.PN15CODE)
 				{
-					sequence.mac_header_gen_method = 2;
+					sequence.mac_header_gen_method = Sequence.MAC_HEADER_TYPE_PSEUDO_RANDOM;
 				}
 				else
 				{
-					sequence.mac_header_gen_method = 0;
+					sequence.mac_header_gen_method = Sequence.MAC_HEADER_TYPE_USER_SPECIFIED;
 				}
 
 				if(sequence.macHeader != null)
@@ -743,20 +743,20 @@ namespace Multiband_OFDM_UWB
 				sequence.scrambler_enabled = true;
 				switch(sequence.packetScrambler)
 				{
-					case 0:
+					case Sequence.PACKETSCRAMBLER_OFF:
 						sequence.scrambler_enabled = false;
 						sequence.scrambler_seed = 0;
 						break;
-					case 1:
+					case Sequence.PACKETSCRAMBLER_SEED_00:
 						sequence.scrambler_seed = 0;
 						break;
-					case 2:
+					case Sequence.PACKETSCRAMBLER_SEED_01:
 						sequence.scrambler_seed = 2;
 						break;
-					case 3:
+					case Sequence.PACKETSCRAMBLER_SEED_10:
 						sequence.scrambler_seed = 1;
 						break;
-					case 4:
+					case Sequence.PACKETSCRAMBLER_SEED_11:
 						sequence.scrambler_seed = 3;
 						break;
 				}
