@@ -567,7 +567,7 @@ namespace Multiband_OFDM_UWB
 
                 // Need the following two files to read into AGT format from the SW Core.
                 TempFileMgr.Create(ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename);
-                wfFormat.DataFileName = "temp.bin";
+                wfFormat.DataFileName = TempFileMgr.tempFilename;
                 wfFormat.UseMarkers = true;
                 wfFormat.MarkerFileName = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 

@@ -40,10 +40,10 @@ namespace Multiband_OFDM_UWB
             {
                 TempFileMgr.Create(ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename);
 
-                if (File.Exists("temp.bin"))
+                if (File.Exists(TempFileMgr.tempFilename))
                 {
 
-                    fs = new FileStream("temp.bin", FileMode.Open);
+                    fs = new FileStream(TempFileMgr.tempFilename, FileMode.Open);
                     br = new BinaryReader(fs);
 
                     long nSamples = fs.Length/4;
