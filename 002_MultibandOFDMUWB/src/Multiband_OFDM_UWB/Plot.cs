@@ -56,8 +56,8 @@ namespace Multiband_OFDM_UWB
                         skipSample = (double)nSamples / MAX_SAMPLES;
                     }
 
-                    double thousands = nSamples / 976e6;
-                    int pwr_of_ten = (int)(Math.Log10(thousands) + 0.5);
+                    double duration = nSamples / (double)SAMPLE_RATE;
+                    int pwr_of_ten = (int)(Math.Log10(duration) + 0.5);
                     if (pwr_of_ten > -4)
                     {
                         time_units = "Time, ms";
@@ -147,7 +147,7 @@ namespace Multiband_OFDM_UWB
             // x --time-- axis
             long n_samples = (long) (samplesCollected*skipSample);
 
-            double elapsed_time = n_samples/976e6;
+            double elapsed_time = n_samples/(double)SAMPLE_RATE;
             Font fnt = new Font("Arial", 10);
             Brush txtBrush = Brushes.Black;
             StringFormat sf = new StringFormat();
