@@ -15,14 +15,14 @@ namespace Multiband_OFDM_UWB
 		// Constructor
 		public SimulatedTekArb1PsgPsa()
 		{		
-			arb.Model = "ARB - AWG520";
+			arb.Model = Instrument.TEKARB;
 			arb.ConnectionStatus = Instrument.ConnectionStatusType.Simulated;
 			arb.Ep.Port = 4000;
 
-			psg.Model = "Agilent PSG - E8267C/D";
+			psg.Model = Instrument.AGILENTPSG;
 			psg.ConnectionStatus = Instrument.ConnectionStatusType.Simulated;
 
-			psa.Model = "Agilent PSA - E4440A";
+			psa.Model = Instrument.AGILENTPSA;
 			psa.ConnectionStatus = Instrument.ConnectionStatusType.Simulated;
 		}
 

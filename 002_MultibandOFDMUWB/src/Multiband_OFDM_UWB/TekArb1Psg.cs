@@ -15,11 +15,11 @@ namespace Multiband_OFDM_UWB
 		// Constructor
 		public TekArb1Psg()
 		{		
-			arb.Model = "ARB - AWG520";
+			arb.Model = Instrument.TEKARB;
 			arb.ConnectionStatus = Instrument.ConnectionStatusType.Enabled;
 			arb.Ep.Port = 4000;
 
-			psg.Model = "Agilent PSG - E8267C/D";
+			psg.Model = Instrument.AGILENTPSG;
 			psg.ConnectionStatus = Instrument.ConnectionStatusType.Enabled;
 
 			psa.ConnectionStatus = Instrument.ConnectionStatusType.Disabled;
