@@ -91,22 +91,22 @@ namespace Multiband_OFDM_UWB
 				{
 					switch(value)
 					{
-						case 0:
+						case UwbProjectArb.EXTRECONSRUCTIONFILTER_NONE:
 							UwbProject.Arb.customFilterBandwidth = 0.0;
 							break;
-						case 1:
+						case UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_150:
 							UwbProject.Arb.customFilterBandwidth = 150.00;
 							break;
-						case 2:
+						case UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_200:
 							UwbProject.Arb.customFilterBandwidth = 200.00;
 							break;
-						case 3:
+						case UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_250:
 							UwbProject.Arb.customFilterBandwidth = 250.00;
 							break;
-						case 4:
+						case UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_300:
 							UwbProject.Arb.customFilterBandwidth = 300.00;
 							break;
-						case 5:
+						case UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_450:
 							UwbProject.Arb.customFilterBandwidth = 450.00;
 							break;
 						default:
@@ -131,7 +131,7 @@ namespace Multiband_OFDM_UWB
 			}
 			set
 			{
-				if(UwbProject.Arb.extRecontructionFilter == 6)
+				if(UwbProject.Arb.extRecontructionFilter == UwbProjectArb.EXTRECONSRUCTIONFILTER_CUSTOM)
 				{
 					UwbProject.Arb.SetChanged(UwbProject.Arb.customFilterBandwidth != value);
 					UwbProject.Arb.customFilterBandwidth = value;
@@ -143,7 +143,7 @@ namespace Multiband_OFDM_UWB
 
 		public bool ShouldSerializeCustomFilterBandwidth()
 		{
-			return UwbProject.Arb.extRecontructionFilter == 6;
+			return UwbProject.Arb.extRecontructionFilter == UwbProjectArb.EXTRECONSRUCTIONFILTER_CUSTOM;
 		}
 		
 		#endregion

@@ -114,11 +114,11 @@ namespace Multiband_OFDM_UWB
 
 				if(seq.packetMode != value)
 				{
-					if( value == 1 ) // Streaming Packet Mode
+					if( value == Sequence.PACKETMODE_STREAMING ) // Streaming Packet Mode
 					{
 						if(seq.payloadDataLength == 0)
 							seq.payloadDataLength = 1;
-						seq.packetSeparation = 6;
+						seq.packetSeparation = Sequence.PACKETSEPARATION_STREAMINGVALUE;
 					}
 					seq.packetMode = value;
 				}
@@ -160,7 +160,7 @@ namespace Multiband_OFDM_UWB
 				// New payload data length
 				seq.payloadDataLength = (value>4095)?4095:value;
 				
-				if( value == 0 && seq.packetMode == 1) // Streaming mode and value equal 0
+				if( value == 0 && seq.packetMode == Sequence.PACKETMODE_STREAMING) // Streaming mode and value equal 0
 				{
 					seq.payloadDataLength = 1;
 				}
@@ -259,7 +259,7 @@ namespace Multiband_OFDM_UWB
 			}
 			set
 			{
-				if(seq.packetMode == 0) // Only Standard Packet Mode
+				if(seq.packetMode == Sequence.PACKETMODE_STANDARD) // Only Standard Packet Mode
 				{
 					seq.SetChanged( seq.packetSeparation != value);
 					seq.packetSeparation = value;
@@ -271,7 +271,7 @@ namespace Multiband_OFDM_UWB
 
 		public bool ShouldSerializePacketSeparation()
 		{
-			return seq.packetMode == 0;
+			return seq.packetMode == Sequence.PACKETMODE_STANDARD;
 		}
 		
 		#endregion

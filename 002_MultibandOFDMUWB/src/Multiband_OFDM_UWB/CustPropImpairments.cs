@@ -54,10 +54,10 @@ namespace Multiband_OFDM_UWB
                 {
                     float oldValue = UwbProject.Impairments.frequencyError;
 
-                    if (value < -0.00009f)
-                        UwbProject.Impairments.frequencyError = -0.00009f;
-                    else if (value > 10000)
-                        UwbProject.Impairments.frequencyError = 10000;
+                    if (value < UwbProjectImpairments.FREQUENCYERROR_MIN)
+                        UwbProject.Impairments.frequencyError = UwbProjectImpairments.FREQUENCYERROR_MIN;
+                    else if (value > UwbProjectImpairments.FREQUENCYERROR_MAX)
+                        UwbProject.Impairments.frequencyError = UwbProjectImpairments.FREQUENCYERROR_MAX;
                     else
                         UwbProject.Impairments.frequencyError = value;
 
