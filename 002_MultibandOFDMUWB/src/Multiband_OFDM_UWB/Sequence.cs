@@ -594,7 +594,7 @@ namespace Multiband_OFDM_UWB
             macHeader = new MacHeader();
             macHeader.type = MacHeader.DEFAULT;
             macHeader.length = MacHeaderDefaultData.Length;
-            macHeader.macHeaderData = new byte[] { 0xA2, 0x48, 0x22, 0x4F, 0x93, 0x0E, 0xCE, 0x93, 0xBC, 0x34 };
+            macHeader.macHeaderData = (byte[])MacHeaderDefaultData.Clone();
 
             frequencyHopping = false;
             channelNumber = CHANNEL_NUMBER_9;
