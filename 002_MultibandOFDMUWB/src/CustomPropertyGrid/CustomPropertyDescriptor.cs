@@ -37,7 +37,6 @@ namespace CustomPropertyGrid
 			get 
 			{ 
 				
-				string objType = basePropertyDescriptor.ComponentType.Namespace+"."+basePropertyDescriptor.ComponentType.Name;
 				string searchString = NameXmlPrefixString+basePropertyDescriptor.DisplayName;
 						
 				string valueString = resourceManager.GetString(searchString);
@@ -51,7 +50,6 @@ namespace CustomPropertyGrid
 		{
 			get 
 			{
-				string objType = basePropertyDescriptor.ComponentType.Namespace+"."+basePropertyDescriptor.ComponentType.Name;
 				string searchString = DescXmlPrefixString+basePropertyDescriptor.DisplayName;
 						
 				string valueString = resourceManager.GetString(searchString);
