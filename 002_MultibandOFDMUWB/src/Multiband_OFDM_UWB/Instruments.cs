@@ -59,11 +59,11 @@ namespace Multiband_OFDM_UWB
                 FileStream fs = new FileStream(newFile, FileMode.Create, FileAccess.Write);
                 try
                 {
-                    InstrumentsVersioned temp = new InstrumentsVersioned();
-                    temp.FromInstruments();
+                    InstrumentsVersioned versioned = new InstrumentsVersioned();
+                    versioned.FromInstruments();
                     XmlSerializer ser = new XmlSerializer(typeof(InstrumentsVersioned));
                     TextWriter writer = new StreamWriter(fs);
-                    ser.Serialize(writer, temp);
+                    ser.Serialize(writer, versioned);
                     writer.Close();
                 }
                 catch
@@ -92,11 +92,11 @@ namespace Multiband_OFDM_UWB
                     try
                     {
                         fs = new FileStream(newFile, FileMode.Open, FileAccess.Read);
-                        InstrumentsVersioned temp = new InstrumentsVersioned();
+                        InstrumentsVersioned versioned = new InstrumentsVersioned();
                         XmlSerializer ser = new XmlSerializer(typeof(InstrumentsVersioned));
                         TextReader reader = new StreamReader(fs);
-                        temp = (InstrumentsVersioned)ser.Deserialize(reader);
-                        temp.ToInstruments();
+                        versioned = (InstrumentsVersioned)ser.Deserialize(reader);
+                        versioned.ToInstruments();
                         reader.Close();
                     }
                     catch
