@@ -963,7 +963,7 @@ namespace Multiband_OFDM_UWB
 			try
 			{
 				int responses=0;
-				string temp;
+				string line;
 				// Now read the response file
 				foreach(Sequence sequence in WfCore.sequences)
 				{
@@ -982,9 +982,9 @@ namespace Multiband_OFDM_UWB
 				using(StreamReader r = new StreamReader(ConfigData.appTempPath +
 					ConfigData.wfCoreProjectResponseFilename))
 				{
-					while((temp = r.ReadLine())!=null)
+					while((line = r.ReadLine())!=null)
 					{
-						string [] response = temp.Split(new char[1] {'='});
+						string [] response = line.Split(new char[1] {'='});
 						if(response.Rank == 1)
 						{
 							if(response[0].Equals("total_samples_in_project")==true)
