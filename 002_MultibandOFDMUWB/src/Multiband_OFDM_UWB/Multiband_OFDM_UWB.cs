@@ -567,11 +567,11 @@ namespace Multiband_OFDM_UWB
 
                 // Need the following two files to read into AGT format from the SW Core.
                 TempFileMgr.Create(ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename);
-                wfFormat.DataFileName = "temp.bin";
+                wfFormat.DataFileName = TempFileMgr.tempFilename;
                 wfFormat.UseMarkers = true;
                 wfFormat.MarkerFileName = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 
-                if (UwbProject.destFilename == (String)null || UwbProject.destFilename == "")
+                if (UwbProject.destFilename == null || UwbProject.destFilename == "")
                 {
                     wf.ArbDestinitionFileName = "UwbDefault";
                 }
@@ -591,13 +591,13 @@ namespace Multiband_OFDM_UWB
                     wf.CrestFactor = UwbProject.manualCrestFactor;
                 }
                 wf.MirrorSpectrum = UwbProject.mirrorSpectrum;
-                Agilent.SignalStudio.Toolkit.AWG520 awg = (Agilent.SignalStudio.Toolkit.AWG520)(Agilent.SignalStudio.Toolkit.ArbWaveformGenerator)tk.Hardware.ArbGenerator;
+                Agilent.SignalStudio.Toolkit.AWG520 awg = (Agilent.SignalStudio.Toolkit.AWG520)tk.Hardware.ArbGenerator;
                 awg.Corrections.ApplyOnDownload = UwbProject.Toolkit.corrections;
                 if (UwbProject.Toolkit.corrections)
                 {
                      awg.Corrections.AutoGenerateCorrection = UwbProject.Toolkit.autoGenerateCorrection;
                 }
-                awg.Corrections.DisableAnalyzerDisplay = (bool)UwbProject.Toolkit.psaDisplayDisable;
+                awg.Corrections.DisableAnalyzerDisplay = UwbProject.Toolkit.psaDisplayDisable;
                 if (UwbProject.Toolkit.optimizeCorrections == UwbProjectCorrections.OptimizeCorrectionsType.Accuracy)
                 {
                     awg.Corrections.Optimization = OptimizeMode.Total;
@@ -628,15 +628,15 @@ namespace Multiband_OFDM_UWB
                     awg.CustomFilterBandwidth = UwbProject.Arb.customFilterBandwidth*1e6;
                 }
                 SignalGenerator psg = tk.Hardware.SignalGenerator;
-                psg.Frequency = (double)UwbProject.Psg.carrierFrequency * 1e6 * (1f + UwbProject.Impairments.frequencyError / 1e6f);
+                psg.Frequency = UwbProject.Psg.carrierFrequency * 1e6 * (1f + UwbProject.Impairments.frequencyError / 1e6f);
                 psg.FrequencyOffset = UwbProject.Psg.carrierFrequencyOffset;
-                psg.Amplitude = (double)UwbProject.Psg.powerLevel;
-                psg.AmplitudeOffset = (double)UwbProject.Psg.powerLevelOffset;
+                psg.Amplitude = UwbProject.Psg.powerLevel;
+                psg.AmplitudeOffset = UwbProject.Psg.powerLevelOffset;
                 psg.AlcEnabled = UwbProject.Psg.alcOn;
                 psg.AlcLoopBandwidth = UwbProject.Psg.ConvertToAlcLoopBandwidth(UwbProject.Psg.alcBandwidth);
-                psg.AttenHoldEnabled = (bool)UwbProject.Psg.attenuationHold;
-                psg.Attenuation = (double)UwbProject.Psg.attenuation;
-                psg.AlcLevel = (double)UwbProject.Psg.alcLevel;
+                psg.AttenHoldEnabled = UwbProject.Psg.attenuationHold;
+                psg.Attenuation = UwbProject.Psg.attenuation;
+                psg.AlcLevel = UwbProject.Psg.alcLevel;
                 if (UwbProject.Psg.powerSearchMode == UwbProjectPsg.PowerSearchModeType.Auto)
                 {
                     psg.PowerSearchMode = PowerSearchMode.Auto;
@@ -661,14 +661,14 @@ namespace Multiband_OFDM_UWB
                 {
                     psg.RfDuringPowerSearch = RFDuringPowerSearch.SameAsCurrent;
                 }
-                psg.RfOutputEnabled = (bool)UwbProject.Psg.outputRfOn;
-                psg.RfModulationEnabled = (bool)UwbProject.Psg.outputModOn;
-                psg.IQEnabled = (bool)UwbProject.Psg.iqEnable;
-                psg.IqAdjustmentsEnabled = (bool)UwbProject.Psg.iqAdjustmentEnable;
-                psg.IOffset = (double)UwbProject.Psg.iOffset;
-                psg.QOffset = (double)UwbProject.Psg.qOffset;
-                psg.IQSkew = (double)UwbProject.Psg.iqSkew;
-                psg.QuadratureSkew = (double)0.0f;
+                psg.RfOutputEnabled = UwbProject.Psg.outputRfOn;
+                psg.RfModulationEnabled = UwbProject.Psg.outputModOn;
+                psg.IQEnabled = UwbProject.Psg.iqEnable;
+                psg.IqAdjustmentsEnabled = UwbProject.Psg.iqAdjustmentEnable;
+                psg.IOffset = UwbProject.Psg.iOffset;
+                psg.QOffset = UwbProject.Psg.qOffset;
+                psg.IQSkew = UwbProject.Psg.iqSkew;
+                psg.QuadratureSkew = 0.0;
                 if (UwbProject.Psg.pulseModeOn)
                 {
                     psg.SCPICommand(":PULM:STAT ON");
@@ -694,7 +694,7 @@ namespace Multiband_OFDM_UWB
             if (UwbProject.Psg.autoDutyCycle)
             {
                 float desiredPowerLevel = UwbProject.Psg.powerLevel + UwbProject.Psg.packetDutyCycle;
-                float desiredAttenuation = UwbProject.Psg.packetDutyCycle - ((float)0.5) - desiredPowerLevel;
+                float desiredAttenuation = UwbProject.Psg.packetDutyCycle - 0.5f - desiredPowerLevel;
                 desiredAttenuation = (float)Math.Floor(desiredAttenuation / 5) * 5;
                 psg.SCPICommand(":POW:ATT " + desiredAttenuation.ToString() + " DB");
                 psg.SCPICommand(":POW " + desiredPowerLevel.ToString() + " DBM");
@@ -811,17 +811,17 @@ namespace Multiband_OFDM_UWB
             {
                 if ((double)value >= 1000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000.0).ToString() + " GHz";
+                    return ((double)value / 1000.0).ToString() + " GHz";
                 }
                 else if ((double)value >= 1.0)
                 {
-                    return Convert.ToDouble((double)value).ToString() + " MHz";
+                    return ((double)value).ToString() + " MHz";
                 }
                 else if ((double)value >= 0.001)
                 {
-                    return Convert.ToDouble(((double)value) * 1000.0).ToString() + " kHz";
+                    return ((double)value * 1000.0).ToString() + " kHz";
                 }
-                return Convert.ToDouble(((double)value) * 1000000.0).ToString() + " Hz";
+                return ((double)value * 1000000.0).ToString() + " Hz";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -883,17 +883,17 @@ namespace Multiband_OFDM_UWB
             {
                 if ((double)value >= 1000000000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000000000.0).ToString() + " GHz";
+                    return ((double)value / 1000000000.0).ToString() + " GHz";
                 }
                 else if ((double)value >= 1000000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000000.0).ToString() + " MHz";
+                    return ((double)value / 1000000.0).ToString() + " MHz";
                 }
                 else if ((double)value >= 1000.0)
                 {
-                    return Convert.ToDouble(((double)value) / 1000.0).ToString() + " kHz";
+                    return ((double)value / 1000.0).ToString() + " kHz";
                 }
-                return Convert.ToDouble((double)value).ToString() + " Hz";
+                return ((double)value).ToString() + " Hz";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -953,7 +953,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " dB";
+                return ((float)value).ToString() + " dB";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -992,7 +992,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " dBm";
+                return ((float)value).ToString() + " dBm";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -1031,7 +1031,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " ppm";
+                return ((float)value).ToString() + " ppm";
             }
             return base.ConvertTo(context, culture, value, destType);
         }
@@ -1070,7 +1070,7 @@ namespace Multiband_OFDM_UWB
         {
             if (destType == typeof(System.String) && value is float)
             {
-                return Convert.ToSingle((float)value).ToString() + " deg";
+                return ((float)value).ToString() + " deg";
             }
             return base.ConvertTo(context, culture, value, destType);
         }

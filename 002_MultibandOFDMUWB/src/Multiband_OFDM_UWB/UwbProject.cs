@@ -32,12 +32,12 @@ namespace Multiband_OFDM_UWB
 				// If voltage levels is greater than one Volt, then display it as volts.
 				if(Math.Abs(voltage) >= 1.0f)
 				{
-					return System.Convert.ToSingle(voltage).ToString() + " Volts";
+					return voltage.ToString() + " Volts";
 				}
 				// Else display the voltage as mV.
 				else
 				{
-					return System.Convert.ToSingle( voltage * 1000.0f ).ToString() + " mV";
+					return ( voltage * 1000.0f ).ToString() + " mV";
 				}
 			}
 			return base.ConvertTo (context, culture, value, destType);
@@ -57,8 +57,7 @@ namespace Multiband_OFDM_UWB
 				if(m.Index > 0)
 				{
 					delimit = delimit.Substring(0, m.Index);
-					float volts = (System.Convert.ToSingle(delimit) / 1000.0f );
-					return volts;
+					return (System.Convert.ToSingle(delimit) / 1000.0f );
 				}
 
 				// Then see if there is a V
@@ -67,15 +66,13 @@ namespace Multiband_OFDM_UWB
 				if(m.Index > 0)
 				{
 					delimit = delimit.Substring(0, m.Index);
-					float volts = System.Convert.ToSingle(delimit);
-					return volts;
+					return System.Convert.ToSingle(delimit);
 				}
 
 				// Else assume it is just a numeric single value
 				else
 				{
-					float volts = System.Convert.ToSingle(value);
-					return volts;
+					return System.Convert.ToSingle(value);
 				}
 			}
 			return base.ConvertFrom(context, culture, value); 
@@ -100,7 +97,7 @@ namespace Multiband_OFDM_UWB
 			{
 				System.Single percentage = (System.Single)value;
 
-				return System.Convert.ToSingle(percentage).ToString() + " %";
+				return percentage.ToString() + " %";
 			}
 			return base.ConvertTo (context, culture, value, destType);
 		}
@@ -119,15 +116,13 @@ namespace Multiband_OFDM_UWB
 				if(m.Index > 0)
 				{
 					delimit = delimit.Substring(0, m.Index);
-					float volts = System.Convert.ToSingle(delimit);
-					return volts;
+					return System.Convert.ToSingle(delimit);
 				}
 
 				// Else assume it is just a numeric single value
 				else
 				{
-					float volts = System.Convert.ToSingle(value);
-					return volts;
+					return System.Convert.ToSingle(value);
 				}
 			}
 			return base.ConvertFrom(context, culture, value); 
@@ -300,7 +295,7 @@ namespace Multiband_OFDM_UWB
 			UwbProject.Arb.maxAmplitude = 1.6f;
 			UwbProject.Arb.sampleClockRate = 960.0;
 			UwbProject.Arb.sampleClockSource = UwbProjectArb.SampleClockSourceType.Internal;
-			UwbProject.Arb.extRecontructionFilter = 5;
+			UwbProject.Arb.extRecontructionFilter = UwbProjectArb.EXTRECONSRUCTIONFILTER_BLP_450;
 			UwbProject.Arb.customFilterBandwidth = 450.0;
 
 			// Setup the default info for PSG fields
@@ -339,8 +334,8 @@ namespace Multiband_OFDM_UWB
 			UwbProject.Impairments.frequencyError = 0.0f;
 
 			// Setup the defaults for WfCore project fields
-			UwbProject.WfCore.version = "0.001";
-			UwbProject.WfCore.project = 0;
+			UwbProject.WfCore.version = WfCoreProject.DEFAULT_VERSION;
+			UwbProject.WfCore.project = WfCoreProject.DEFAULT_PROJECT;
 			UwbProject.WfCore.output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename;
 			UwbProject.WfCore.marker_output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 			UwbProject.WfCore.response_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectResponseFilename;
@@ -490,19 +485,19 @@ namespace Multiband_OFDM_UWB
 		private bool Update()
 		{
 			// Initialize the Project Info
-			WfCore.version = "0.001";
-			WfCore.project = 0;
+			WfCore.version = WfCoreProject.DEFAULT_VERSION;
+			WfCore.project = WfCoreProject.DEFAULT_PROJECT;
 			WfCore.output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectOutputFilename;
 			WfCore.marker_output_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectMarkerOutputFilename;
 			WfCore.response_filename = ConfigData.appTempPath + ConfigData.wfCoreProjectResponseFilename;
-			WfCore.iq_phase_scew = (float) Impairments.iQPhaseSkew * (float) (Math.PI/180.0f);
+			WfCore.iq_phase_scew = Impairments.iQPhaseSkew * (float) (Math.PI/180.0f);
 			if(Impairments.iQAmplitudeImbalance <= 0)
 			{
 				WfCore.iq_amplitude_imbalance = 1.0f;
 			}
 			else
 			{
-				WfCore.iq_amplitude_imbalance = 1.0f / (float) Impairments.iQAmplitudeImbalance;
+				WfCore.iq_amplitude_imbalance = 1.0f / Impairments.iQAmplitudeImbalance;
 			}
 
 			int count=0;
@@ -522,14 +517,14 @@ namespace Multiband_OFDM_UWB
 				if(sequence.sequenceTotalDataLength < 0)
 				{
 					// Let streaming mode handle this
-					sequence.payload_file_send_mode = 0;
+					sequence.payload_file_send_mode = Sequence.PAYLOAD_FILE_SEND_MODE_SEND_UNTIL_DONE;
 					sequence.total_payload_length = 0;
 					sequence.payload_length_per_packet = (int) sequence.payloadDataLength;
 					sequence.number_repeats = 0;
 				}
 				else
 				{
-					sequence.payload_file_send_mode = 1;
+					sequence.payload_file_send_mode = Sequence.PAYLOAD_FILE_SEND_MODE_REPEAT_FILE;
 					sequence.total_payload_length = sequence.sequenceTotalDataLength;
 					sequence.payload_length_per_packet = (int) sequence.payloadDataLength;
 					if((sequence.sequenceTotalDataLength == 0) || (sequence.payloadDataLength == 0))
@@ -554,18 +549,18 @@ namespace Multiband_OFDM_UWB
 				sequence.data_rate = sequence.payloadDataRate;
 				sequence.number_ce_symbols = sequence.ceSymbolsLength;
 
-				if(sequence.packetMode == 0)
+				if(sequence.packetMode == Sequence.PACKETMODE_STANDARD)
 				{
-					sequence.standard_vs_streaming = 0;
+					sequence.standard_vs_streaming = Sequence.STANDARD_PACKET;
 				}
 				else
 				{
-					sequence.standard_vs_streaming = 1;
+					sequence.standard_vs_streaming = Sequence.STREAMING_PACKET;
 				}
 
 				if(sequence.plcpHeaderLength == 0)
 				{
-					sequence.number_plcp_header_symbols = 65535;
+					sequence.number_plcp_header_symbols = Sequence.NUMBER_PLCP_HEADER_SYMBOLS_NORMAL;
 				}
 				else
 				{
@@ -653,40 +648,40 @@ namespace Multiband_OFDM_UWB
 
 				switch(sequence.segmentDataSource.type)
 				{
-					case 0:
-						sequence.payload_gen_method = 1;
+					case Sequence.SegmentDataSource.USERFILE:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_READ_FROM_FILE;
 						sequence.payload_filename = sequence.segmentDataSource.filename;
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 4:
-						sequence.payload_gen_method = 4;
+					case Sequence.SegmentDataSource.ALLONES:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_ALL_1;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 5:
-						sequence.payload_gen_method = 5;
+					case Sequence.SegmentDataSource.ALLZEROS:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_ALL_0;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 3:
-						sequence.payload_gen_method = 2;
+					case Sequence.SegmentDataSource.ALTONESZEROS:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_ALT_1_AND_0;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 0;
 						sequence.payload_pn_code_seed = null;
 						break;
 
-					case 1:
-						sequence.payload_gen_method = 3;
+					case Sequence.SegmentDataSource.PN15CODE:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_PSEUDO_RANDOM;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 15;
@@ -706,8 +701,8 @@ namespace Multiband_OFDM_UWB
 						}
 						break;
 
-					case 2:
-						sequence.payload_gen_method = 3;
+					case Sequence.SegmentDataSource.PN9CODE:
+						sequence.payload_gen_method = Sequence.PAYLOAD_TYPE_PSEUDO_RANDOM;
 						sequence.payload_filename = "";
 						sequence.payload_data = new byte[0];
 						sequence.payload_pn_code_length = 9;
@@ -728,13 +723,13 @@ namespace Multiband_OFDM_UWB
 						break;
 				}
 
-				if(sequence.macHeader.type == 2)
+				if(sequence.macHeader.type == Sequence.MacHeader.PN15CODE)
 				{
-					sequence.mac_header_gen_method = 2;
+					sequence.mac_header_gen_method = Sequence.MAC_HEADER_TYPE_PSEUDO_RANDOM;
 				}
 				else
 				{
-					sequence.mac_header_gen_method = 0;
+					sequence.mac_header_gen_method = Sequence.MAC_HEADER_TYPE_USER_SPECIFIED;
 				}
 
 				if(sequence.macHeader != null)
@@ -748,20 +743,20 @@ namespace Multiband_OFDM_UWB
 				sequence.scrambler_enabled = true;
 				switch(sequence.packetScrambler)
 				{
-					case 0:
+					case Sequence.PACKETSCRAMBLER_OFF:
 						sequence.scrambler_enabled = false;
 						sequence.scrambler_seed = 0;
 						break;
-					case 1:
+					case Sequence.PACKETSCRAMBLER_SEED_00:
 						sequence.scrambler_seed = 0;
 						break;
-					case 2:
+					case Sequence.PACKETSCRAMBLER_SEED_01:
 						sequence.scrambler_seed = 2;
 						break;
-					case 3:
+					case Sequence.PACKETSCRAMBLER_SEED_10:
 						sequence.scrambler_seed = 1;
 						break;
-					case 4:
+					case Sequence.PACKETSCRAMBLER_SEED_11:
 						sequence.scrambler_seed = 3;
 						break;
 				}
@@ -834,9 +829,7 @@ namespace Multiband_OFDM_UWB
 
 				// Try to do the calculation
 				try {
-					string testString;
-					testString = ConfigData.appTempPath + ConfigData.wfCoreProjectFilename;
-					projectCalc( testString ,callback);
+					projectCalc( ConfigData.appTempPath + ConfigData.wfCoreProjectFilename ,callback);
 
 					// Read the response file
 					if(ReadCalculateResponses(false) == false)
@@ -869,9 +862,7 @@ namespace Multiband_OFDM_UWB
 
 				// Try to do the calculation
 				try {
-					string testString;
-					testString = ConfigData.appTempPath + ConfigData.wfCoreProjectFilename;
-					projectCalcSize( testString ,callback);
+					projectCalcSize( ConfigData.appTempPath + ConfigData.wfCoreProjectFilename ,callback);
 
 					// Read the response file
 					if(ReadCalculateResponses(true) == false)
@@ -972,7 +963,7 @@ namespace Multiband_OFDM_UWB
 			try
 			{
 				int responses=0;
-				string temp;
+				string line;
 				// Now read the response file
 				foreach(Sequence sequence in WfCore.sequences)
 				{
@@ -991,9 +982,9 @@ namespace Multiband_OFDM_UWB
 				using(StreamReader r = new StreamReader(ConfigData.appTempPath +
 					ConfigData.wfCoreProjectResponseFilename))
 				{
-					while((temp = r.ReadLine())!=null)
+					while((line = r.ReadLine())!=null)
 					{
-						string [] response = temp.Split(new char[1] {'='});
+						string [] response = line.Split(new char[1] {'='});
 						if(response.Rank == 1)
 						{
 							if(response[0].Equals("total_samples_in_project")==true)
@@ -1034,7 +1025,7 @@ namespace Multiband_OFDM_UWB
 								try
 								{
 									autoCrestFactor = (float) Math.Round(
-										(double) System.Convert.ToSingle(response[1]),1);
+										System.Convert.ToSingle(response[1]),1);
 								}
 								catch
 								{
