@@ -76,7 +76,6 @@ namespace Agilent.BasebandStudio.N5102
 					gainImag = -32768;
 				gainImag +=0x10000;
 			}
-			UInt32 gainRealResult = Convert.ToUInt32(gainReal);
 			writeRegister(N5102ControlRegister.RESAMPLER_REAL_GAIN_REGISTER, gainReal);
 			writeRegister(N5102ControlRegister.RESAMPLER_IMAG_GAIN_REGISTER, gainImag);
 		}
@@ -152,9 +151,9 @@ namespace Agilent.BasebandStudio.N5102
 				
 				mftime = Convert.ToUInt32 (Math.Pow(2,24) - fixedFreq);
 				ctime = Convert.ToUInt32 ( Math.Pow(2,22) * F_IN / F_OUT );
-				double tmp = Math.Pow(2,22) * F_IN % F_OUT;
-				Int64 tmp2 = Convert.ToInt64(tmp);
-				ftime = Convert.ToUInt32( tmp2 * fixedFreq / F_OUT);
+				double remainder = Math.Pow(2,22) * F_IN % F_OUT;
+				Int64 intRemainder = Convert.ToInt64(remainder);
+				ftime = Convert.ToUInt32( intRemainder * fixedFreq / F_OUT);
 			}
 			else
 			{
@@ -251,7 +250,7 @@ namespace Agilent.BasebandStudio.N5102
 		public void setNoiseRoundingMask(uint bits)
 		{
 			m_modeRegister &= ~MSK_MASK;
-			m_modeRegister |= (((uint)(bits))<<20);
+			m_modeRegister |= (bits<<20);
 			writeRegister(N5102ControlRegister.RESAMPLER_MODE_REGISTER, m_modeRegister );
 		}
 
