@@ -915,7 +915,7 @@ namespace Agilent.BasebandStudio.N5102
             {
                 m_Driver.flushStatusRegisters();
                 m_pollDelagate = new System.Threading.TimerCallback(pollProcess);
-                m_pollTimer = new System.Threading.Timer(m_pollDelagate,null,(Int32)3000,(Int32)1000);
+                m_pollTimer = new System.Threading.Timer(m_pollDelagate,null,3000,1000);
                 m_pollFlag = 0;
             }
         }
@@ -934,7 +934,7 @@ namespace Agilent.BasebandStudio.N5102
                 }
                 else
                     m_Driver.pollStatusRegisters();
-                m_pollTimer.Change((Int32)1000,(Int32)1000);
+                m_pollTimer.Change(1000,1000);
                 return;
             }
             if (m_pollTimer != null)
@@ -1009,7 +1009,7 @@ namespace Agilent.BasebandStudio.N5102
 			if (!m_isManualLoading)
 			{
 				if( !m_Driver.LoadFPGAs(
-					convert((N5102DataDirection)m_dataDirection),
+					convert(m_dataDirection),
 					m_logicType.ToString(),
 					m_portConfiguration.ToString(),mapType) )
 				{
@@ -1020,7 +1020,7 @@ namespace Agilent.BasebandStudio.N5102
 			}
             else
                 if( !m_Driver.LoadFPGAsManual(
-					this.convert((N5102DataDirection)m_dataDirection),
+					this.convert(m_dataDirection),
 					m_logicType.ToString(),
 					m_portConfiguration.ToString(),mapType))
 				{
