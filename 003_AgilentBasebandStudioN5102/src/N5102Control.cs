@@ -1773,11 +1773,11 @@ namespace Agilent.BasebandStudio.N5102
 
 
 		internal bool getBypassMode(uint cps, Double host_rate, double clock_rate, N5102DataDirection direction,
-			Double i_gain, double q_gain, double i_offset, double q_offset, double m_scale, double m_rotation )
+			Double i_gain, double q_gain, double i_offset, double q_offset, double scale, double rotation )
 		{
 			return( direction == N5102DataDirection.Input
 				|| ( i_gain == 100.0 && q_gain == 100.0 && i_offset == 0.0 && q_offset == 0.0
-				&& m_scale == 100.0 && m_rotation == 0.0 && host_rate == clock_rate / cps && host_rate <= 100e6 ) );
+				&& scale == 100.0 && rotation == 0.0 && host_rate == clock_rate / cps && host_rate <= 100e6 ) );
 		}  // getBypassMode()
 
 
@@ -1800,7 +1800,7 @@ namespace Agilent.BasebandStudio.N5102
         #region setXXXX function
 
         internal bool setupResampler( uint cps, Double host_rate, double clock_rate, N5102DataDirection direction,
-			Double i_gain, double q_gain, double i_offset, double q_offset, double m_scale, double m_rotation )
+			Double i_gain, double q_gain, double i_offset, double q_offset, double scale, double rotation )
 		{
 			if ( m_orch == null )
 			{
@@ -1858,14 +1858,14 @@ namespace Agilent.BasebandStudio.N5102
 		} // setClockPhase()
 
 
-		internal bool setClockSkew( Double skew, Double m_clockRate )
+		internal bool setClockSkew( Double skew, Double clock_rate )
 		{
 			if ( m_orch == null )
 			{
 				ASSERT( false );
 				return false;
 			}
-			m_orch.setClockSkew( skew, m_clockRate );
+			m_orch.setClockSkew( skew, clock_rate );
 			return true;
 		} // setClockSkew()
 
@@ -2102,7 +2102,7 @@ namespace Agilent.BasebandStudio.N5102
 		}  // setOffset()
 
 
-		internal bool setScale( Double m_scale, Double m_rotation )
+		internal bool setScale( Double scale, Double rotation )
 		{
 			if ( m_orch == null )
 			{
@@ -2110,10 +2110,10 @@ namespace Agilent.BasebandStudio.N5102
 				return false;
 			}
   
-			m_scale /= 100.0;
-			m_rotation *= 3.14159265359 / 180.0;
+			scale /= 100.0;
+			rotation *= 3.14159265359 / 180.0;
 
-			m_orch.setScale( m_scale*Math.Cos( m_rotation ), m_scale*Math.Sin( m_rotation ) );
+			m_orch.setScale( scale*Math.Cos( rotation ), scale*Math.Sin( rotation ) );
 
 			return true;
 		}  // setScale()
