@@ -916,10 +916,10 @@ namespace Agilent.BasebandStudio.N5102
                 m_Driver.flushStatusRegisters();
                 m_pollDelagate = new System.Threading.TimerCallback(pollProcess);
                 m_pollTimer = new System.Threading.Timer(m_pollDelagate,null,3000,1000);
-                m_pollFlag = 0;
+                m_pollCount = 0;
             }
         }
-        private int m_pollFlag;
+        private int m_pollCount;
         private System.Threading.Timer m_pollTimer;
         private System.Threading.TimerCallback m_pollDelagate;
         private void pollProcess(Object stateInfo)
@@ -927,10 +927,10 @@ namespace Agilent.BasebandStudio.N5102
             if (m_isOn && m_pollTimer != null)
             {
                 m_pollTimer.Change(System.Threading.Timeout.Infinite , System.Threading.Timeout.Infinite);
-                if (m_pollFlag < 5)
+                if (m_pollCount < 5)
                 {
                     m_Driver.flushStatusRegisters();
-                    m_pollFlag++;
+                    m_pollCount++;
                 }
                 else
                     m_Driver.pollStatusRegisters();
