@@ -147,13 +147,13 @@ namespace Agilent.BasebandStudio.N5102
 				LoadFpgaFile(filename, true);
 
 				//works in the same way as LoadFPGAs
-				string athorsName;
-				athorsName = IoBufferBitMapper(io_buffer, portConfig, isOutput, sigMapping);
+				string ioBufferName;
+				ioBufferName = IoBufferBitMapper(io_buffer, portConfig, isOutput, sigMapping);
 
 				//the .bit name is turned into the matching .txt file name
-				athorsName = athorsName.Replace(".bit", ".txt");
-				athorsName = athorsName.Remove(0, 14);
-				inFile = new System.IO.StreamReader(athorsName);
+				ioBufferName = ioBufferName.Replace(".bit", ".txt");
+				ioBufferName = ioBufferName.Remove(0, 14);
+				inFile = new System.IO.StreamReader(ioBufferName);
 				filename = inFile.ReadLine();
 				inFile.Close();
 				LoadFpgaFile(filename, false);
@@ -184,12 +184,12 @@ namespace Agilent.BasebandStudio.N5102
 			portConfig = portConfig.ToUpper();
 			io_buf = io_buf.ToUpper();
 
-			string file2;
+			string suffix;
 			if (isOutput) {
-				file2 = "_out.bit";
+				suffix = "_out.bit";
 			}
 			else {
-				file2 = "_in.bit";
+				suffix = "_in.bit";
 			}
 
 			string file = "";
@@ -198,10 +198,10 @@ namespace Agilent.BasebandStudio.N5102
 					file = "lvds_ser";
 					if (isOutput) {
 						if (sig_Mapping == 1) {
-							file2 = "_out_si.bit";//sample interleaved
+							suffix = "_out_si.bit";//sample interleaved
 						}
 						else if (sig_Mapping == 2) {
-							file2 = "_out_bi.bit";//Bit/Bit interleaved
+							suffix = "_out_bi.bit";//Bit/Bit interleaved
 						}
 					}
 					else {
@@ -237,7 +237,7 @@ namespace Agilent.BasebandStudio.N5102
 			}
 			ASSERT(file.Length > 0);
 			file = "N5102_Control." + file + "_io_buffer";
-			return (file + file2);
+			return (file + suffix);
 		}
 
 		public override void doBlanking() 
