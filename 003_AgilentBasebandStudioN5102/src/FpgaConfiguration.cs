@@ -1811,7 +1811,7 @@ namespace Agilent.BasebandStudio.N5102
 
             this.setupSsioComms(m_fpga_info[fpga_id].SSIO_chip_select, page, reg_length);
 
-            int status = pSSIO_driver.register_write((uint)reg_addr, val);
+            int status = pSSIO_driver.register_write(reg_addr, val);
 
             m_locked = false;
 
@@ -1857,7 +1857,7 @@ namespace Agilent.BasebandStudio.N5102
 
             this.setupSsioComms(m_fpga_info[fpga_id].SSIO_chip_select, page, reg_length);
 
-            int status = pSSIO_driver.register_read((uint)reg_addr, val);
+            int status = pSSIO_driver.register_read(reg_addr, val);
 
             m_locked = false;
 
@@ -2293,7 +2293,7 @@ namespace Agilent.BasebandStudio.N5102
 
 
 
-                return val.ToString() + " " + ((string[])this.getUnits())[index];
+                return val.ToString() + " " + this.getUnits()[index];
 
 
 
@@ -2595,7 +2595,7 @@ namespace Agilent.BasebandStudio.N5102
 
 
 
-                return val.ToString() + " " + ((string[])this.getUnits())[index];
+                return val.ToString() + " " + this.getUnits()[index];
 
 
 

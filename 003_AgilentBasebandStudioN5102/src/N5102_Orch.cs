@@ -304,7 +304,7 @@ private void resetDCMs() {
 
         public void setDataSize(uint size) {
             writeRegister(N5102ControlRegister.WORD_SIZE_REGISTER, size);
-            m_resamplerControl.setNoiseRoundingMask(/* mask = */Convert.ToUInt32(21u - size));
+            m_resamplerControl.setNoiseRoundingMask(/* mask = */21u - size);
         }
         public void setNumericFormat(N5102NumericFormat format) {
             switch (format) {
