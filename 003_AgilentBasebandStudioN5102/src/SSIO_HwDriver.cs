@@ -555,8 +555,7 @@ namespace Agilent.BasebandStudio.N5102
                 return Convert.ToInt32(SSIO_Error.SSIO_ERR__BUFFER_TOO_SMALL);
             *in_data = 0; //clear out the data record
 
-            int flag = register_read(reg_addr, (byte*)in_data, 4);
-            return flag;
+            return register_read(reg_addr, (byte*)in_data, 4);
         }
 
         public unsafe int register_read(uint reg_addr, /* out */ UInt16* in_data)
@@ -566,8 +565,7 @@ namespace Agilent.BasebandStudio.N5102
             *in_data = 0;
 
             // the below byte pointer cast only works on a word boundary
-            int flag = register_read(reg_addr, (byte*)in_data, 2);
-            return flag;
+            return register_read(reg_addr, (byte*)in_data, 2);
         }
         //this function reads an 8 bit unsgined integer from a register calling register read.
         //this functions checks if the size of the variable is less than the length of the desired to be read register
@@ -576,8 +574,7 @@ namespace Agilent.BasebandStudio.N5102
             if (m_reg_length > 8)
                 return Convert.ToInt32(SSIO_Error.SSIO_ERR__BUFFER_TOO_SMALL);
 
-            int flag = register_read(reg_addr, (byte*)in_data, 1);
-            return flag;
+            return register_read(reg_addr, in_data, 1);
         }
     }
 }
