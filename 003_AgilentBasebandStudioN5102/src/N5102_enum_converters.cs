@@ -14,9 +14,7 @@ namespace Agilent.BasebandStudio.N5102
 
 		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
 		{
-			N5102NumericFormat units;
-			units=(N5102NumericFormat)base.ConvertFrom(context, culture, value);
-			return units;
+			return (N5102NumericFormat)base.ConvertFrom(context, culture, value);
 		}
 
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
@@ -43,9 +41,7 @@ namespace Agilent.BasebandStudio.N5102
 
 		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
 		{
-			N5102LogicType units;
-			units=(N5102LogicType)base.ConvertFrom(context, culture, value);
-			return units;
+			return (N5102LogicType)base.ConvertFrom(context, culture, value);
 		}
 
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
@@ -76,9 +72,7 @@ namespace Agilent.BasebandStudio.N5102
 
 		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
 		{
-			N5102ParallelSignalMapping units;
-			units=(N5102ParallelSignalMapping)base.ConvertFrom(context, culture, value);
-			return units;
+			return (N5102ParallelSignalMapping)base.ConvertFrom(context, culture, value);
 		}
 
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
@@ -108,9 +102,7 @@ namespace Agilent.BasebandStudio.N5102
 
 		public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
 		{
-			N5102SerialSignalMapping units;
-			units=(N5102SerialSignalMapping)base.ConvertFrom(context, culture, value);
-			return units;
+			return (N5102SerialSignalMapping)base.ConvertFrom(context, culture, value);
 		}
 
 		public override StandardValuesCollection GetStandardValues(ITypeDescriptorContext context)
