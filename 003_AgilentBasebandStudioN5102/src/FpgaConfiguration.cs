@@ -338,29 +338,29 @@ namespace Agilent.BasebandStudio.N5102
 
 
 
-                int icount = theValue.IndexOf("270", 0, theValue.Length);
+                int pos270 = theValue.IndexOf("270", 0, theValue.Length);
 
-                int icount2 = theValue.IndexOf("90", 0, theValue.Length);
+                int pos90 = theValue.IndexOf("90", 0, theValue.Length);
 
-                int icount3 = theValue.IndexOf("180", 0, theValue.Length);
+                int pos180 = theValue.IndexOf("180", 0, theValue.Length);
 
 
 
-                if (icount2 > -1)
+                if (pos90 > -1)
                 {
 
                     retVal = ClockPhaseEnum._90;
 
                 }
 
-                else if (icount3 > -1)
+                else if (pos180 > -1)
                 {
 
                     retVal = ClockPhaseEnum._180;
 
                 }
 
-                else if (icount > -1)
+                else if (pos270 > -1)
                 {
 
                     retVal = ClockPhaseEnum._270;
@@ -567,29 +567,29 @@ namespace Agilent.BasebandStudio.N5102
 
 
 
-                int icount = theValue.IndexOf("1", 0, theValue.Length);
+                int pos1 = theValue.IndexOf("1", 0, theValue.Length);
 
-                int icount2 = theValue.IndexOf("2", 0, theValue.Length);
+                int pos2 = theValue.IndexOf("2", 0, theValue.Length);
 
-                int icount3 = theValue.IndexOf("4", 0, theValue.Length);
+                int pos4 = theValue.IndexOf("4", 0, theValue.Length);
 
 
 
-                if (icount > -1)
+                if (pos1 > -1)
                 {
 
                     retVal = ClocksPerSampleEnum.One;
 
                 }
 
-                else if (icount2 > -1)
+                else if (pos2 > -1)
                 {
 
                     retVal = ClocksPerSampleEnum.Two;
 
                 }
 
-                else if (icount3 > -1)
+                else if (pos4 > -1)
                 {
 
                     retVal = ClocksPerSampleEnum.Four;
