@@ -104,10 +104,10 @@ namespace Agilent.BasebandStudio.N5102
 		{
 			bool success;
 			if (isOutput) {
-				success = loadFpga(1, "N5102_Control.apps_fpga_out.bit", false);
+				success = loadFpga(FPGA_ID_APPS, "N5102_Control.apps_fpga_out.bit", false);
 			}
 			else {
-				success = loadFpga(1, "N5102_Control.apps_fpga_in.bit", false);
+				success = loadFpga(FPGA_ID_APPS, "N5102_Control.apps_fpga_in.bit", false);
 			}
 			if (!success) {
 				return false;
@@ -119,7 +119,7 @@ namespace Agilent.BasebandStudio.N5102
 			else
 				fileName = IoBufferBitMapper(io_buffer, portConfig, false, sigMapping);
 
-			success = loadFpga(2, fileName, false);
+			success = loadFpga(FPGA_ID_Buffer, fileName, false);
 			if (!success) {
 				return false;
 			}
@@ -168,10 +168,10 @@ namespace Agilent.BasebandStudio.N5102
 		{
 			bool success;
 			if (isApps) {
-				success = loadFpga(1, file, true);
+				success = loadFpga(FPGA_ID_APPS, file, true);
 			}
 			else {
-				success = loadFpga(2, file, true);
+				success = loadFpga(FPGA_ID_Buffer, file, true);
 			}
 			if (!success) {
 				throw new Exception("Failed to load the FPGA image " + file + ".");
