@@ -52,8 +52,8 @@ namespace Agilent.BasebandStudio.N5102 {
                     // to achieve the final desired data clk rate.  Likewise, if it's too fast
                     // we'll put the clk divider in bypass mode (divide by 1), and use the 
                     // resampler to make up the difference in bit rates.
-                    for (divider = 0; vco_freq <= 200.0e6; vco_freq *= 2.0, divider++);
-                    ASSERT(vco_freq >= 200e6 && vco_freq <= 400.0e6);
+                    for (divider = 0; vco_freq <= N5102VCO_Control.MIN_FREQUENCY; vco_freq *= 2.0, divider++);
+                    ASSERT(vco_freq >= N5102VCO_Control.MIN_FREQUENCY && vco_freq <= N5102VCO_Control.MAX_FREQUENCY);
 
                     // set the oversample and VCO divisors to handle the clock rate
                     writeRegister(N5102ControlRegister.VCO_CLK_DIVIDER_REGISTER, (ushort)divider);
