@@ -915,11 +915,11 @@ namespace Agilent.BasebandStudio.N5102
             {
                 m_Driver.flushStatusRegisters();
                 m_pollDelagate = new System.Threading.TimerCallback(pollProcess);
-                m_pollTimer = new System.Threading.Timer(m_pollDelagate,null,(Int32)3000,(Int32)1000);
-                m_pollFlag = 0;
+                m_pollTimer = new System.Threading.Timer(m_pollDelagate,null,3000,1000);
+                m_pollCount = 0;
             }
         }
-        private int m_pollFlag;
+        private int m_pollCount;
         private System.Threading.Timer m_pollTimer;
         private System.Threading.TimerCallback m_pollDelagate;
         private void pollProcess(Object stateInfo)
@@ -927,14 +927,14 @@ namespace Agilent.BasebandStudio.N5102
             if (m_isOn && m_pollTimer != null)
             {
                 m_pollTimer.Change(System.Threading.Timeout.Infinite , System.Threading.Timeout.Infinite);
-                if (m_pollFlag < 5)
+                if (m_pollCount < 5)
                 {
                     m_Driver.flushStatusRegisters();
-                    m_pollFlag++;
+                    m_pollCount++;
                 }
                 else
                     m_Driver.pollStatusRegisters();
-                m_pollTimer.Change((Int32)1000,(Int32)1000);
+                m_pollTimer.Change(1000,1000);
                 return;
             }
             if (m_pollTimer != null)
@@ -1009,7 +1009,7 @@ namespace Agilent.BasebandStudio.N5102
 			if (!m_isManualLoading)
 			{
 				if( !m_Driver.LoadFPGAs(
-					convert((N5102DataDirection)m_dataDirection),
+					convert(m_dataDirection),
 					m_logicType.ToString(),
 					m_portConfiguration.ToString(),mapType) )
 				{
@@ -1020,7 +1020,7 @@ namespace Agilent.BasebandStudio.N5102
 			}
             else
                 if( !m_Driver.LoadFPGAsManual(
-					this.convert((N5102DataDirection)m_dataDirection),
+					this.convert(m_dataDirection),
 					m_logicType.ToString(),
 					m_portConfiguration.ToString(),mapType))
 				{
@@ -1773,11 +1773,11 @@ namespace Agilent.BasebandStudio.N5102
 
 
 		internal bool getBypassMode(uint cps, Double host_rate, double clock_rate, N5102DataDirection direction,
-			Double i_gain, double q_gain, double i_offset, double q_offset, double m_scale, double m_rotation )
+			Double i_gain, double q_gain, double i_offset, double q_offset, double scale, double rotation )
 		{
 			return( direction == N5102DataDirection.Input
 				|| ( i_gain == 100.0 && q_gain == 100.0 && i_offset == 0.0 && q_offset == 0.0
-				&& m_scale == 100.0 && m_rotation == 0.0 && host_rate == clock_rate / cps && host_rate <= 100e6 ) );
+				&& scale == 100.0 && rotation == 0.0 && host_rate == clock_rate / cps && host_rate <= 100e6 ) );
 		}  // getBypassMode()
 
 
@@ -1800,7 +1800,7 @@ namespace Agilent.BasebandStudio.N5102
         #region setXXXX function
 
         internal bool setupResampler( uint cps, Double host_rate, double clock_rate, N5102DataDirection direction,
-			Double i_gain, double q_gain, double i_offset, double q_offset, double m_scale, double m_rotation )
+			Double i_gain, double q_gain, double i_offset, double q_offset, double scale, double rotation )
 		{
 			if ( m_orch == null )
 			{
@@ -1858,14 +1858,14 @@ namespace Agilent.BasebandStudio.N5102
 		} // setClockPhase()
 
 
-		internal bool setClockSkew( Double skew, Double m_clockRate )
+		internal bool setClockSkew( Double skew, Double clock_rate )
 		{
 			if ( m_orch == null )
 			{
 				ASSERT( false );
 				return false;
 			}
-			m_orch.setClockSkew( skew, m_clockRate );
+			m_orch.setClockSkew( skew, clock_rate );
 			return true;
 		} // setClockSkew()
 
@@ -2102,7 +2102,7 @@ namespace Agilent.BasebandStudio.N5102
 		}  // setOffset()
 
 
-		internal bool setScale( Double m_scale, Double m_rotation )
+		internal bool setScale( Double scale, Double rotation )
 		{
 			if ( m_orch == null )
 			{
@@ -2110,10 +2110,10 @@ namespace Agilent.BasebandStudio.N5102
 				return false;
 			}
   
-			m_scale /= 100.0;
-			m_rotation *= 3.14159265359 / 180.0;
+			scale /= 100.0;
+			rotation *= 3.14159265359 / 180.0;
 
-			m_orch.setScale( m_scale*Math.Cos( m_rotation ), m_scale*Math.Sin( m_rotation ) );
+			m_orch.setScale( scale*Math.Cos( rotation ), scale*Math.Sin( rotation ) );
 
 			return true;
 		}  // setScale()
