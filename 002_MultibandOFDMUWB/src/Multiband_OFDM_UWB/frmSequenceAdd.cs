@@ -219,7 +219,7 @@ namespace Multiband_OFDM_UWB
 
                 // Uniqueness is judged by the project's own lookup by name.
                 if( wfCoreProject.FindSequence( textBoxSequenceAddName.Text ) != null ) {
-                    throw new DulpicateSequenceNameException();
+                    throw new DuplicateSequenceNameException();
                 }
 
                 // Only Compliant's state is passed as the type flag; Development is always its
@@ -250,7 +250,7 @@ namespace Multiband_OFDM_UWB
 				DialogResult result;
 				result = MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Error );
 			}
-            catch( DulpicateSequenceNameException ) {
+            catch( DuplicateSequenceNameException ) {
                 string message = "Sequence names must be unique.";
                 MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
                 DialogResult result;
@@ -283,7 +283,7 @@ namespace Multiband_OFDM_UWB
             /// </summary>
             private class InvalidSequenceNameException : Exception { }
 
-            private class DulpicateSequenceNameException : Exception { }
+            private class DuplicateSequenceNameException : Exception { }
 
         #endregion
 	

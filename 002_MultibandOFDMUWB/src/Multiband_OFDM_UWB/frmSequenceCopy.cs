@@ -149,7 +149,7 @@ namespace Multiband_OFDM_UWB
                 Sequence sequence = this.wfCoreProject.FindSequence(this.textBoxSequenceCopyName.Text);
                 if (sequence != null)
                 {
-                    throw new DulpicateSequenceNameException();
+                    throw new DuplicateSequenceNameException();
                 }
                 // The checks come first, so nothing is cloned or added when a name is refused. The
                 // clone then takes the typed name and comment.
@@ -169,7 +169,7 @@ namespace Multiband_OFDM_UWB
                 MessageBoxButtons ok = MessageBoxButtons.OKCancel;
                 DialogResult result = MessageBox.Show(this, text, "Error ", ok, MessageBoxIcon.Hand);
             }
-            catch (DulpicateSequenceNameException)
+            catch (DuplicateSequenceNameException)
             {
                 string str2 = "Segment names must be unique.";
                 MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
@@ -189,9 +189,9 @@ namespace Multiband_OFDM_UWB
         /// Private signal types, thrown and caught only inside buttonSequenceCopyOK_Click, that
         /// route the two name errors to their messages.
         /// </summary>
-        private class DulpicateSequenceNameException : Exception
+        private class DuplicateSequenceNameException : Exception
         {
-            public DulpicateSequenceNameException()
+            public DuplicateSequenceNameException()
             {
             }
         }
