@@ -146,34 +146,33 @@ namespace Multiband_OFDM_UWB
                 {
                     throw new InvalidSequenceNameException();
                 }
-                Sequence sequence = this.wfCoreProject.FindSequence(this.textBoxSequenceCopyName.Text);
-                if (sequence != null)
+                if (this.wfCoreProject.FindSequence(this.textBoxSequenceCopyName.Text) != null)
                 {
                     throw new DuplicateSequenceNameException();
                 }
                 // The checks come first, so nothing is cloned or added when a name is refused. The
                 // clone then takes the typed name and comment.
-                Sequence obj2 = ((Sequence)this.wfCoreProject.sequences[this.copyIndex]).Clone();
-                obj2.name = this.textBoxSequenceCopyName.Text;
-                obj2.comment = this.textBoxSequenceCopyComment.Text;
+                Sequence copy = ((Sequence)this.wfCoreProject.sequences[this.copyIndex]).Clone();
+                copy.name = this.textBoxSequenceCopyName.Text;
+                copy.comment = this.textBoxSequenceCopyComment.Text;
                 // The copy is registered in the project, then the tree, then the table, keeping
                 // all three in step before the form closes.
-                this.wfCoreProject.AddSequence(obj2);
-                this.segmentsTreeNode.Nodes.Add(new TreeNodeEntry(obj2.name, this.panelWaveform));
-                this.dataTableSequences.AddRow(obj2);
+                this.wfCoreProject.AddSequence(copy);
+                this.segmentsTreeNode.Nodes.Add(new TreeNodeEntry(copy.name, this.panelWaveform));
+                this.dataTableSequences.AddRow(copy);
                 base.Close();
             }
             catch (InvalidSequenceNameException)
             {
-                string text = "Invalid Segment Name.";
-                MessageBoxButtons ok = MessageBoxButtons.OKCancel;
-                DialogResult result = MessageBox.Show(this, text, "Error ", ok, MessageBoxIcon.Hand);
+                string message = "Invalid Segment Name.";
+                MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
+                MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Hand);
             }
             catch (DuplicateSequenceNameException)
             {
-                string str2 = "Segment names must be unique.";
+                string message = "Segment names must be unique.";
                 MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-                DialogResult result2 = MessageBox.Show(this, str2, "Error ", buttons, MessageBoxIcon.Hand);
+                MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Hand);
             }
             catch
             {
