@@ -244,17 +244,14 @@ namespace Multiband_OFDM_UWB
 			}
             catch( InvalidSequenceNameException ) {
 				string message = "Invalid Sequence Name.";
-				// OK and Cancel both just dismiss the message; result is never read and the dialog
-				// stays open.
+				// OK and Cancel both just dismiss the message, and the dialog stays open.
 				MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-				DialogResult result;
-				result = MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Error );
+				MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Error );
 			}
             catch( DuplicateSequenceNameException ) {
                 string message = "Sequence names must be unique.";
                 MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-                DialogResult result;
-                result = MessageBox.Show( this, message, "Error ", buttons, MessageBoxIcon.Error );
+                MessageBox.Show( this, message, "Error ", buttons, MessageBoxIcon.Error );
 			}
 			catch( Exception ) 
 			{
