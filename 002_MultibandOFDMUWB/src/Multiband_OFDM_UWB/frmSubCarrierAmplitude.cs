@@ -254,62 +254,60 @@ namespace Multiband_OFDM_UWB
             {
                 if (File.Exists(dialog.FileName))
                 {
-                    // num is the 0-based line being read and num3 the entry within it; both feed
-                    // the error message in the catch. The filename below is stored even if parsing
-                    // fails.
-                    int num = 0;
-                    int num3 = 0;
-                    double[] numArray = new double[0x7a];
-                    double[] numArray2 = new double[0x7a];
-                    double[] numArray3 = new double[0x7a];
+                    // lineIndex is the 0-based line being read and entryIndex the entry within it;
+                    // both feed the error message in the catch. The filename below is stored even if
+                    // parsing fails.
+                    int lineIndex = 0;
+                    int entryIndex = 0;
+                    double[] band0 = new double[0x7a];
+                    double[] band1 = new double[0x7a];
+                    double[] band2 = new double[0x7a];
                     this.newSubCarrierAmp.filename = dialog.FileName;
                     try
                     {
                         using (StreamReader reader = new StreamReader(dialog.FileName))
                         {
                             string line = reader.ReadLine();
-                            string[] strArray = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
-                            num3 = 0;
-                            while (num3 < 0x7a)
+                            string[] tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
+                            entryIndex = 0;
+                            while (entryIndex < 0x7a)
                             {
-                                numArray[num3] = Convert.ToDouble(strArray[num3]);
-                                num3++;
+                                band0[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
+                                entryIndex++;
                             }
-                            num = 1;
+                            lineIndex = 1;
                             line = reader.ReadLine();
-                            strArray = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
-                            num3 = 0;
-                            while (num3 < 0x7a)
+                            tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
+                            entryIndex = 0;
+                            while (entryIndex < 0x7a)
                             {
-                                numArray2[num3] = Convert.ToDouble(strArray[num3]);
-                                num3++;
+                                band1[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
+                                entryIndex++;
                             }
-                            num = 2;
+                            lineIndex = 2;
                             line = reader.ReadLine();
-                            strArray = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
-                            num3 = 0;
-                            while (num3 < 0x7a)
+                            tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
+                            entryIndex = 0;
+                            while (entryIndex < 0x7a)
                             {
-                                numArray3[num3] = Convert.ToDouble(strArray[num3]);
-                                num3++;
+                                band2[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
+                                entryIndex++;
                             }
                         }
                         // The bands are replaced only after all three lines parse, so a bad file
                         // leaves the previous arrays in place.
-                        this.newSubCarrierAmp.subCarrierAmpMapBand0 = (double[])numArray.Clone();
-                        this.newSubCarrierAmp.subCarrierAmpMapBand1 = (double[])numArray2.Clone();
-                        this.newSubCarrierAmp.subCarrierAmpMapBand2 = (double[])numArray3.Clone();
+                        this.newSubCarrierAmp.subCarrierAmpMapBand0 = (double[])band0.Clone();
+                        this.newSubCarrierAmp.subCarrierAmpMapBand1 = (double[])band1.Clone();
+                        this.newSubCarrierAmp.subCarrierAmpMapBand2 = (double[])band2.Clone();
                         MessageBox.Show("Sub-Carrier Amplitude Map updated successfully.");
                     }
                     catch
                     {
                         // Reports 1-based positions. For example, a bad third value on the second
-                        // line leaves num at 1 and num3 at 2, shown as Line: 2, Entry: 3. A file
-                        // with too few lines fails when ReadLine returns null, and the missing
+                        // line leaves lineIndex at 1 and entryIndex at 2, shown as Line: 2, Entry: 3.
+                        // A file with too few lines fails when ReadLine returns null, and the missing
                         // line's number is reported.
-                        int num4 = num + 1;
-                        int num5 = num3 + 1;
-                        MessageBox.Show("Error reading file\n" + dialog.FileName + "\nInvalid value - Line: " + num4.ToString() + ", Entry: " + num5.ToString());
+                        MessageBox.Show("Error reading file\n" + dialog.FileName + "\nInvalid value - Line: " + (lineIndex + 1).ToString() + ", Entry: " + (entryIndex + 1).ToString());
                         // Falling back to type 0 repaints Default Map as selected, while the band
                         // arrays keep their earlier values.
                         this.newSubCarrierAmp.type = 0;
