@@ -166,13 +166,13 @@ namespace Multiband_OFDM_UWB
 
         private void buttonDefault_Click(object sender, EventArgs e)
         {
-            // Type 0 marks the default map, with all 0x7a (122) entries of each band set to 1.0.
-            this.newSubCarrierAmp.type = 0;
-            for (int i = 0; i < 0x7a; i++)
+            // DEFAULT marks the default map, with all 122 entries of each band set to 1.0.
+            this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
+            for (int i = 0; i < Sequence.subcarrier_attenuation_mapSubCarrierMax; i++)
             {
-                this.newSubCarrierAmp.subCarrierAmpMapBand0[i] = 1.0;
-                this.newSubCarrierAmp.subCarrierAmpMapBand1[i] = 1.0;
-                this.newSubCarrierAmp.subCarrierAmpMapBand2[i] = 1.0;
+                this.newSubCarrierAmp.subCarrierAmpMapBand0[i] = Sequence.subcarrier_attenuation_default_value;
+                this.newSubCarrierAmp.subCarrierAmpMapBand1[i] = Sequence.subcarrier_attenuation_default_value;
+                this.newSubCarrierAmp.subCarrierAmpMapBand2[i] = Sequence.subcarrier_attenuation_default_value;
             }
             this.refreshForm(this.newSubCarrierAmp);
         }
@@ -209,15 +209,15 @@ namespace Multiband_OFDM_UWB
                     {
                         using (StreamWriter writer = new StreamWriter(dialog.FileName))
                         {
-                            // Writes three lines, one per band, each holding 0x7a values formatted
+                            // Writes three lines, one per band, each holding 122 values formatted
                             // as 1.0000 and followed by a space. The trailing space leaves an
                             // empty last token on reading, which the loader never reaches because
-                            // it reads only the first 0x7a tokens.
-                            for (int j = 0; j < 3; j++)
+                            // it reads only the first 122 tokens.
+                            for (int j = 0; j < Sequence.subcarrier_attenuation_mapBandMax; j++)
                             {
-                                for (int i = 0; i < 0x7a; i++)
+                                for (int i = 0; i < Sequence.subcarrier_attenuation_mapSubCarrierMax; i++)
                                 {
-                                    writer.Write(1.0.ToString("F4") + " ");
+                                    writer.Write(Sequence.subcarrier_attenuation_default_value.ToString("F4") + " ");
                                 }
                                 writer.WriteLine();
                             }
@@ -240,7 +240,7 @@ namespace Multiband_OFDM_UWB
         {
             // Type 1 is set and painted before the file dialog opens, so User Defined shows as
             // selected while a file is chosen. Each failure path below returns the type to 0.
-            this.newSubCarrierAmp.type = 1;
+            this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.USERDEFINED;
             this.refreshForm(this.newSubCarrierAmp);
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Title = "Open Text File";
@@ -259,9 +259,9 @@ namespace Multiband_OFDM_UWB
                     // parsing fails.
                     int lineIndex = 0;
                     int entryIndex = 0;
-                    double[] band0 = new double[0x7a];
-                    double[] band1 = new double[0x7a];
-                    double[] band2 = new double[0x7a];
+                    double[] band0 = new double[Sequence.subcarrier_attenuation_mapSubCarrierMax];
+                    double[] band1 = new double[Sequence.subcarrier_attenuation_mapSubCarrierMax];
+                    double[] band2 = new double[Sequence.subcarrier_attenuation_mapSubCarrierMax];
                     this.newSubCarrierAmp.filename = dialog.FileName;
                     try
                     {
@@ -270,7 +270,7 @@ namespace Multiband_OFDM_UWB
                             string line = reader.ReadLine();
                             string[] tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
                             entryIndex = 0;
-                            while (entryIndex < 0x7a)
+                            while (entryIndex < Sequence.subcarrier_attenuation_mapSubCarrierMax)
                             {
                                 band0[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
                                 entryIndex++;
@@ -279,7 +279,7 @@ namespace Multiband_OFDM_UWB
                             line = reader.ReadLine();
                             tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
                             entryIndex = 0;
-                            while (entryIndex < 0x7a)
+                            while (entryIndex < Sequence.subcarrier_attenuation_mapSubCarrierMax)
                             {
                                 band1[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
                                 entryIndex++;
@@ -288,7 +288,7 @@ namespace Multiband_OFDM_UWB
                             line = reader.ReadLine();
                             tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
                             entryIndex = 0;
-                            while (entryIndex < 0x7a)
+                            while (entryIndex < Sequence.subcarrier_attenuation_mapSubCarrierMax)
                             {
                                 band2[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
                                 entryIndex++;
@@ -310,19 +310,19 @@ namespace Multiband_OFDM_UWB
                         MessageBox.Show("Error reading file\n" + dialog.FileName + "\nInvalid value - Line: " + (lineIndex + 1).ToString() + ", Entry: " + (entryIndex + 1).ToString());
                         // Falling back to type 0 repaints Default Map as selected, while the band
                         // arrays keep their earlier values.
-                        this.newSubCarrierAmp.type = 0;
+                        this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
                     }
                 }
                 else
                 {
                     MessageBox.Show("Could not read file.\n");
-                    this.newSubCarrierAmp.type = 0;
+                    this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
                 }
             }
             else
             {
                 // Cancelling the file dialog also sets type 0 without touching the band arrays.
-                this.newSubCarrierAmp.type = 0;
+                this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
             }
             this.refreshForm(this.newSubCarrierAmp);
         }
@@ -336,14 +336,14 @@ namespace Multiband_OFDM_UWB
             }
             switch (subCarrierAmp.type)
             {
-                case 0:
+                case Sequence.SubCarrierAmplitude.DEFAULT:
                     this.buttonDefault.BackColor = Color.LimeGreen;
                     this.textBoxFilename.Text = "";
                     this.labelSubCarrierAmplitudeMapUserFile.Visible = this.textBoxFilename.Visible = false;
                     this.lastButtonSelected = this.buttonDefault;
                     break;
 
-                case 1:
+                case Sequence.SubCarrierAmplitude.USERDEFINED:
                     this.buttonUserDefined.BackColor = Color.LimeGreen;
                     // Shows the loaded filename and puts the caret at its end, so the tail of a
                     // long path is in view.
