@@ -270,8 +270,8 @@ namespace Multiband_OFDM_UWB
 
         private void buttonDefault_Click(object sender, System.EventArgs e)
         {
-            // Type 0 makes both sequence boxes read-only in refreshForm.
-            this.newCoverSeq.type = 0;
+            // DEFAULT makes both sequence boxes read-only in refreshForm.
+            this.newCoverSeq.type = Sequence.CoverSequence.DEFAULT;
             refreshForm(this.newCoverSeq);
             // Cloning keeps the default arrays apart from the working arrays, so later user edits
             // to the working arrays leave the defaults unchanged.
@@ -286,8 +286,9 @@ namespace Multiband_OFDM_UWB
 
         private void buttonUserDefined_Click(object sender, System.EventArgs e)
         {
-            // Type 1 makes both sequence boxes editable; the current sequences stay as they are.
-            this.newCoverSeq.type = 1;
+            // USERDEFINED makes both sequence boxes editable; the current sequences stay as they
+            // are.
+            this.newCoverSeq.type = Sequence.CoverSequence.USERDEFINED;
             refreshForm(this.newCoverSeq);
         }
 
@@ -443,11 +444,11 @@ namespace Multiband_OFDM_UWB
                 this.lastButtonSelected.BackColor = Control.DefaultBackColor;
             }
 
-            // Only types 0 and 1 are handled; any other type returns before the text boxes are
-            // updated.
+            // Only DEFAULT and USERDEFINED are handled; any other type returns before the text
+            // boxes are updated.
             switch (coverSeq.type)
             {
-                case 0:
+                case Sequence.CoverSequence.DEFAULT:
                     {
                         buttonDefault.BackColor = Color.LimeGreen;
                         textBoxStandardCoverSequence.ReadOnly = true;
@@ -457,7 +458,7 @@ namespace Multiband_OFDM_UWB
                     }
                     break;
 
-                case 1:
+                case Sequence.CoverSequence.USERDEFINED:
                     {
                         buttonUserDefined.BackColor = Color.LimeGreen;
                         textBoxStandardCoverSequence.ReadOnly = false;
