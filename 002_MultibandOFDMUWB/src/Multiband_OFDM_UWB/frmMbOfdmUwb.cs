@@ -3229,7 +3229,7 @@ namespace Multiband_OFDM_UWB
 				foreach (DataRow row in dataTableSequences.Rows)
 				{
 					sequence = (Sequence) UwbProject.WfCore.sequences[i++];
-					row["Number of Samples"] = sequence.numberOfSamples.ToString();
+					row[DataTableSequences.ColumnNumberOfSamples] = sequence.numberOfSamples.ToString();
 				}
 
 				statusBarPanelProjectSize.Text = UwbProject.totalSamples.ToString();
@@ -3263,7 +3263,7 @@ namespace Multiband_OFDM_UWB
 				propertyGridWaveform.SelectedObject = developmentSegment;
 
 				DataRow row = dataTableSequences.Rows[compliantSegment.currentSeqIndex];
-				row["Segment Type"] = "Development";
+				row[DataTableSequences.ColumnSegmentType] = "Development";
 
 				UpdateMainStatusBar();
 				propertyGridWaveform.ResumeLayout();
