@@ -602,11 +602,11 @@ namespace Multiband_OFDM_UWB
 			int count = i;
 			// Copies only the count bytes that parsed, so callers can use Length as the byte
 			// count.
-			byte[] buf2 = new byte[count];
+			byte[] result = new byte[count];
 			for(i = 0; i < count; i++)
-				buf2[i] = buf[i];
+				result[i] = buf[i];
 
-			return buf2;
+			return result;
 		
 		}
 
