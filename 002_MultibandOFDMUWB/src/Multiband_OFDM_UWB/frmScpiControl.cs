@@ -297,45 +297,45 @@ namespace Multiband_OFDM_UWB
 				{
 					// The Player's Hardware property supplies the ARB, signal generator and
 					// spectrum analyzer objects used below.
-					Agilent.SignalStudio.Toolkit.ToolKit t = toolkit.project.Player;
+					Agilent.SignalStudio.Toolkit.ToolKit player = toolkit.project.Player;
                     string queryResponse = "";
 					// An unmatched model skips every case, so the text is added to the history
 					// with nothing sent.
 					switch (instrument.Model)
 					{
 						case "ARB - AWG520" :
-							Agilent.SignalStudio.Toolkit.ArbWaveformGenerator a = t.Hardware.ArbGenerator;
+							Agilent.SignalStudio.Toolkit.ArbWaveformGenerator arb = player.Hardware.ArbGenerator;
 							// Only a final '?' marks a query: "*IDN?" goes to SCPIQuery, while
 							// "FREQ 1GHz" or "*IDN? " with a trailing space goes to SCPICommand.
 							if (textBoxEnterScpiCommand.Text.EndsWith("?")==true)
 							{
-                                queryResponse = a.SCPIQuery(textBoxEnterScpiCommand.Text);							
+                                queryResponse = arb.SCPIQuery(textBoxEnterScpiCommand.Text);							
                             }
 							else
 							{
-								a.SCPICommand(textBoxEnterScpiCommand.Text);
+								arb.SCPICommand(textBoxEnterScpiCommand.Text);
 							}
 							break;
 						case "Agilent PSG - E8267C/D" :
-							Agilent.SignalStudio.Toolkit.SignalGenerator s = t.Hardware.SignalGenerator;
+							Agilent.SignalStudio.Toolkit.SignalGenerator signalGenerator = player.Hardware.SignalGenerator;
 							if (textBoxEnterScpiCommand.Text.EndsWith("?")==true)
 							{
-                                queryResponse = s.SCPIQuery(textBoxEnterScpiCommand.Text);
+                                queryResponse = signalGenerator.SCPIQuery(textBoxEnterScpiCommand.Text);
 							}
 							else
 							{
-								s.SCPICommand(textBoxEnterScpiCommand.Text);
+								signalGenerator.SCPICommand(textBoxEnterScpiCommand.Text);
 							}
 							break;
 						case "Agilent PSA - E4440A" :
-							Agilent.SignalStudio.Toolkit.SpectrumAnalyzer sa = t.Hardware.SpecAnalyzer;
+							Agilent.SignalStudio.Toolkit.SpectrumAnalyzer spectrumAnalyzer = player.Hardware.SpecAnalyzer;
 							if (textBoxEnterScpiCommand.Text.EndsWith("?")==true)
 							{
-                                queryResponse = sa.SCPIQuery(textBoxEnterScpiCommand.Text);
+                                queryResponse = spectrumAnalyzer.SCPIQuery(textBoxEnterScpiCommand.Text);
 							}
 							else
 							{
-								sa.SCPICommand(textBoxEnterScpiCommand.Text);
+								spectrumAnalyzer.SCPICommand(textBoxEnterScpiCommand.Text);
 							}
 							break;
 					}
