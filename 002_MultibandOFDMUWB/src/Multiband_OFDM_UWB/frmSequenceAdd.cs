@@ -219,7 +219,7 @@ namespace Multiband_OFDM_UWB
 
                 // Uniqueness is judged by the project's own lookup by name.
                 if( wfCoreProject.FindSequence( textBoxSequenceAddName.Text ) != null ) {
-                    throw new DulpicateSequenceNameException();
+                    throw new DuplicateSequenceNameException();
                 }
 
                 // Only Compliant's state is passed as the type flag; Development is always its
@@ -244,17 +244,14 @@ namespace Multiband_OFDM_UWB
 			}
             catch( InvalidSequenceNameException ) {
 				string message = "Invalid Sequence Name.";
-				// OK and Cancel both just dismiss the message; result is never read and the dialog
-				// stays open.
+				// OK and Cancel both just dismiss the message, and the dialog stays open.
 				MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-				DialogResult result;
-				result = MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Error );
+				MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Error );
 			}
-            catch( DulpicateSequenceNameException ) {
+            catch( DuplicateSequenceNameException ) {
                 string message = "Sequence names must be unique.";
                 MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-                DialogResult result;
-                result = MessageBox.Show( this, message, "Error ", buttons, MessageBoxIcon.Error );
+                MessageBox.Show( this, message, "Error ", buttons, MessageBoxIcon.Error );
 			}
 			catch( Exception ) 
 			{
@@ -283,7 +280,7 @@ namespace Multiband_OFDM_UWB
             /// </summary>
             private class InvalidSequenceNameException : Exception { }
 
-            private class DulpicateSequenceNameException : Exception { }
+            private class DuplicateSequenceNameException : Exception { }
 
         #endregion
 	

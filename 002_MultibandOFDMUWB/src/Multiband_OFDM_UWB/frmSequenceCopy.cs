@@ -87,43 +87,43 @@ namespace Multiband_OFDM_UWB
             this.labelSequenceCopyComment = new Label();
             base.SuspendLayout();
             this.labelSequenceCopyName.ImageAlign = ContentAlignment.MiddleLeft;
-            this.labelSequenceCopyName.Location = new Point(20, 0x10);
+            this.labelSequenceCopyName.Location = new Point(20, 16);
             this.labelSequenceCopyName.Name = "labelSequenceCopyName";
-            this.labelSequenceCopyName.Size = new Size(0x80, 0x17);
+            this.labelSequenceCopyName.Size = new Size(128, 23);
             this.labelSequenceCopyName.TabIndex = 0;
             this.labelSequenceCopyName.Text = "New Segment Name :";
             this.labelSequenceCopyName.TextAlign = ContentAlignment.MiddleLeft;
-            this.textBoxSequenceCopyName.Location = new Point(20, 0x28);
+            this.textBoxSequenceCopyName.Location = new Point(20, 40);
             this.textBoxSequenceCopyName.MaxLength = 40;
             this.textBoxSequenceCopyName.Name = "textBoxSequenceCopyName";
-            this.textBoxSequenceCopyName.Size = new Size(0x178, 20);
+            this.textBoxSequenceCopyName.Size = new Size(376, 20);
             this.textBoxSequenceCopyName.TabIndex = 1;
             this.textBoxSequenceCopyName.Text = "";
-            this.buttonSequenceCopyOK.Location = new Point(0x68, 0x9c);
+            this.buttonSequenceCopyOK.Location = new Point(104, 156);
             this.buttonSequenceCopyOK.Name = "buttonSequenceCopyOK";
             this.buttonSequenceCopyOK.TabIndex = 2;
             this.buttonSequenceCopyOK.Text = "OK";
             this.buttonSequenceCopyOK.Click += new EventHandler(this.buttonSequenceCopyOK_Click);
-            this.buttonSequenceCopyCancel.Location = new Point(0xec, 0x9c);
+            this.buttonSequenceCopyCancel.Location = new Point(236, 156);
             this.buttonSequenceCopyCancel.Name = "buttonSequenceCopyCancel";
             this.buttonSequenceCopyCancel.TabIndex = 3;
             this.buttonSequenceCopyCancel.Text = "Cancel";
-            this.textBoxSequenceCopyComment.Location = new Point(20, 0x68);
+            this.textBoxSequenceCopyComment.Location = new Point(20, 104);
             this.textBoxSequenceCopyComment.MaxLength = 100;
             this.textBoxSequenceCopyComment.Name = "textBoxSequenceCopyComment";
-            this.textBoxSequenceCopyComment.Size = new Size(0x178, 20);
+            this.textBoxSequenceCopyComment.Size = new Size(376, 20);
             this.textBoxSequenceCopyComment.TabIndex = 4;
             this.textBoxSequenceCopyComment.Text = "";
             this.labelSequenceCopyComment.ImageAlign = ContentAlignment.MiddleLeft;
             this.labelSequenceCopyComment.Location = new Point(20, 80);
             this.labelSequenceCopyComment.Name = "labelSequenceCopyComment";
-            this.labelSequenceCopyComment.Size = new Size(0x88, 0x17);
+            this.labelSequenceCopyComment.Size = new Size(136, 23);
             this.labelSequenceCopyComment.TabIndex = 5;
             this.labelSequenceCopyComment.Text = "New Segment Comment :";
             this.labelSequenceCopyComment.TextAlign = ContentAlignment.MiddleLeft;
             this.labelSequenceCopyComment.Click += new EventHandler(this.labelSequenceCopyComment_Click);
             this.AutoScaleBaseSize = new Size(5, 13);
-            base.ClientSize = new Size(0x19c, 0xc1);
+            base.ClientSize = new Size(412, 193);
             base.Controls.Add(this.labelSequenceCopyComment);
             base.Controls.Add(this.textBoxSequenceCopyComment);
             base.Controls.Add(this.buttonSequenceCopyCancel);
@@ -146,34 +146,33 @@ namespace Multiband_OFDM_UWB
                 {
                     throw new InvalidSequenceNameException();
                 }
-                Sequence sequence = this.wfCoreProject.FindSequence(this.textBoxSequenceCopyName.Text);
-                if (sequence != null)
+                if (this.wfCoreProject.FindSequence(this.textBoxSequenceCopyName.Text) != null)
                 {
-                    throw new DulpicateSequenceNameException();
+                    throw new DuplicateSequenceNameException();
                 }
                 // The checks come first, so nothing is cloned or added when a name is refused. The
                 // clone then takes the typed name and comment.
-                Sequence obj2 = ((Sequence)this.wfCoreProject.sequences[this.copyIndex]).Clone();
-                obj2.name = this.textBoxSequenceCopyName.Text;
-                obj2.comment = this.textBoxSequenceCopyComment.Text;
+                Sequence copy = ((Sequence)this.wfCoreProject.sequences[this.copyIndex]).Clone();
+                copy.name = this.textBoxSequenceCopyName.Text;
+                copy.comment = this.textBoxSequenceCopyComment.Text;
                 // The copy is registered in the project, then the tree, then the table, keeping
                 // all three in step before the form closes.
-                this.wfCoreProject.AddSequence(obj2);
-                this.segmentsTreeNode.Nodes.Add(new TreeNodeEntry(obj2.name, this.panelWaveform));
-                this.dataTableSequences.AddRow(obj2);
+                this.wfCoreProject.AddSequence(copy);
+                this.segmentsTreeNode.Nodes.Add(new TreeNodeEntry(copy.name, this.panelWaveform));
+                this.dataTableSequences.AddRow(copy);
                 base.Close();
             }
             catch (InvalidSequenceNameException)
             {
-                string text = "Invalid Segment Name.";
-                MessageBoxButtons ok = MessageBoxButtons.OKCancel;
-                DialogResult result = MessageBox.Show(this, text, "Error ", ok, MessageBoxIcon.Hand);
-            }
-            catch (DulpicateSequenceNameException)
-            {
-                string str2 = "Segment names must be unique.";
+                string message = "Invalid Segment Name.";
                 MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
-                DialogResult result2 = MessageBox.Show(this, str2, "Error ", buttons, MessageBoxIcon.Hand);
+                MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Hand);
+            }
+            catch (DuplicateSequenceNameException)
+            {
+                string message = "Segment names must be unique.";
+                MessageBoxButtons buttons = MessageBoxButtons.OKCancel;
+                MessageBox.Show(this, message, "Error ", buttons, MessageBoxIcon.Hand);
             }
             catch
             {
@@ -189,9 +188,9 @@ namespace Multiband_OFDM_UWB
         /// Private signal types, thrown and caught only inside buttonSequenceCopyOK_Click, that
         /// route the two name errors to their messages.
         /// </summary>
-        private class DulpicateSequenceNameException : Exception
+        private class DuplicateSequenceNameException : Exception
         {
-            public DulpicateSequenceNameException()
+            public DuplicateSequenceNameException()
             {
             }
         }

@@ -100,28 +100,28 @@ namespace Multiband_OFDM_UWB
             base.SuspendLayout();
             this.buttonDefault.Location = new Point(12, 28);
             this.buttonDefault.Name = "buttonDefault";
-            this.buttonDefault.Size = new Size(120, 0x17);
+            this.buttonDefault.Size = new Size(120, 23);
             this.buttonDefault.TabIndex = 0;
             this.buttonDefault.Text = "Default Map";
             this.buttonDefault.Click += new EventHandler(this.buttonDefault_Click);
-            this.buttonUserDefined.Location = new Point(0x80, 0x1c);
+            this.buttonUserDefined.Location = new Point(128, 28);
             this.buttonUserDefined.Name = "buttonUserDefined";
-            this.buttonUserDefined.Size = new Size(120, 0x17);
+            this.buttonUserDefined.Size = new Size(120, 23);
             this.buttonUserDefined.TabIndex = 1;
             this.buttonUserDefined.Text = "User Defined";
             this.buttonUserDefined.Click += new EventHandler(this.buttonUserDefined_Click);
-            this.buttonOk.Location = new Point(160, 0xe8);
+            this.buttonOk.Location = new Point(160, 232);
             this.buttonOk.Name = "buttonOk";
             this.buttonOk.TabIndex = 2;
             this.buttonOk.Text = "OK";
             this.buttonOk.Click += new EventHandler(this.buttonOk_Click);
-            this.buttonCancel.Location = new Point(0x124, 0xe8);
+            this.buttonCancel.Location = new Point(292, 232);
             this.buttonCancel.Name = "buttonCancel";
             this.buttonCancel.TabIndex = 3;
             this.buttonCancel.Text = "Cancel";
-            this.buttonSaveDefault.Location = new Point(12, 0x94);
+            this.buttonSaveDefault.Location = new Point(12, 148);
             this.buttonSaveDefault.Name = "buttonSaveDefault";
-            this.buttonSaveDefault.Size = new Size(0x100, 0x17);
+            this.buttonSaveDefault.Size = new Size(256, 23);
             this.buttonSaveDefault.TabIndex = 3;
             this.buttonSaveDefault.Text = "Save Default Sub Carrier Amplitude Map to File";
             this.buttonSaveDefault.Click += new EventHandler(this.buttonSaveDefault_Click);
@@ -132,17 +132,17 @@ namespace Multiband_OFDM_UWB
             this.groupBoxSubCarrierAmpButtons.Controls.Add(this.buttonSaveDefault);
             this.groupBoxSubCarrierAmpButtons.Location = new Point(12, 12);
             this.groupBoxSubCarrierAmpButtons.Name = "groupBoxSubCarrierAmpButtons";
-            this.groupBoxSubCarrierAmpButtons.Size = new Size(0x1f8, 0xbc);
+            this.groupBoxSubCarrierAmpButtons.Size = new Size(504, 188);
             this.groupBoxSubCarrierAmpButtons.TabIndex = 10;
             this.groupBoxSubCarrierAmpButtons.TabStop = false;
-            this.labelSubCarrierAmplitudeMapUserFile.Location = new Point(12, 0x54);
+            this.labelSubCarrierAmplitudeMapUserFile.Location = new Point(12, 84);
             this.labelSubCarrierAmplitudeMapUserFile.Name = "labelSubCarrierAmplitudeMapUserFile";
-            this.labelSubCarrierAmplitudeMapUserFile.Size = new Size(0xc8, 0x10);
+            this.labelSubCarrierAmplitudeMapUserFile.Size = new Size(200, 16);
             this.labelSubCarrierAmplitudeMapUserFile.TabIndex = 13;
             this.labelSubCarrierAmplitudeMapUserFile.Text = "Sub Carrier Amplitude Map User File";
             this.labelSubCarrierAmplitudeMapUserFile.Visible = false;
             this.textBoxFilename.Location = new Point(12, 100);
-            this.textBoxFilename.MaxLength = 0xff;
+            this.textBoxFilename.MaxLength = 255;
             this.textBoxFilename.Name = "textBoxFilename";
             this.textBoxFilename.ReadOnly = true;
             this.textBoxFilename.ScrollBars = ScrollBars.Horizontal;
@@ -152,7 +152,7 @@ namespace Multiband_OFDM_UWB
             this.textBoxFilename.Visible = false;
             this.textBoxFilename.WordWrap = false;
             this.AutoScaleBaseSize = new Size(5, 13);
-            base.ClientSize = new Size(0x20e, 0x10f);
+            base.ClientSize = new Size(526, 271);
             base.Controls.Add(this.groupBoxSubCarrierAmpButtons);
             base.Controls.Add(this.buttonCancel);
             base.Controls.Add(this.buttonOk);
@@ -166,13 +166,13 @@ namespace Multiband_OFDM_UWB
 
         private void buttonDefault_Click(object sender, EventArgs e)
         {
-            // Type 0 marks the default map, with all 0x7a (122) entries of each band set to 1.0.
-            this.newSubCarrierAmp.type = 0;
-            for (int i = 0; i < 0x7a; i++)
+            // DEFAULT marks the default map, with all 122 entries of each band set to 1.0.
+            this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
+            for (int i = 0; i < Sequence.subcarrier_attenuation_mapSubCarrierMax; i++)
             {
-                this.newSubCarrierAmp.subCarrierAmpMapBand0[i] = 1.0;
-                this.newSubCarrierAmp.subCarrierAmpMapBand1[i] = 1.0;
-                this.newSubCarrierAmp.subCarrierAmpMapBand2[i] = 1.0;
+                this.newSubCarrierAmp.subCarrierAmpMapBand0[i] = Sequence.subcarrier_attenuation_default_value;
+                this.newSubCarrierAmp.subCarrierAmpMapBand1[i] = Sequence.subcarrier_attenuation_default_value;
+                this.newSubCarrierAmp.subCarrierAmpMapBand2[i] = Sequence.subcarrier_attenuation_default_value;
             }
             this.refreshForm(this.newSubCarrierAmp);
         }
@@ -209,15 +209,15 @@ namespace Multiband_OFDM_UWB
                     {
                         using (StreamWriter writer = new StreamWriter(dialog.FileName))
                         {
-                            // Writes three lines, one per band, each holding 0x7a values formatted
+                            // Writes three lines, one per band, each holding 122 values formatted
                             // as 1.0000 and followed by a space. The trailing space leaves an
                             // empty last token on reading, which the loader never reaches because
-                            // it reads only the first 0x7a tokens.
-                            for (int j = 0; j < 3; j++)
+                            // it reads only the first 122 tokens.
+                            for (int j = 0; j < Sequence.subcarrier_attenuation_mapBandMax; j++)
                             {
-                                for (int i = 0; i < 0x7a; i++)
+                                for (int i = 0; i < Sequence.subcarrier_attenuation_mapSubCarrierMax; i++)
                                 {
-                                    writer.Write(1.0.ToString("F4") + " ");
+                                    writer.Write(Sequence.subcarrier_attenuation_default_value.ToString("F4") + " ");
                                 }
                                 writer.WriteLine();
                             }
@@ -240,7 +240,7 @@ namespace Multiband_OFDM_UWB
         {
             // Type 1 is set and painted before the file dialog opens, so User Defined shows as
             // selected while a file is chosen. Each failure path below returns the type to 0.
-            this.newSubCarrierAmp.type = 1;
+            this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.USERDEFINED;
             this.refreshForm(this.newSubCarrierAmp);
             OpenFileDialog dialog = new OpenFileDialog();
             dialog.Title = "Open Text File";
@@ -254,77 +254,75 @@ namespace Multiband_OFDM_UWB
             {
                 if (File.Exists(dialog.FileName))
                 {
-                    // num is the 0-based line being read and num3 the entry within it; both feed
-                    // the error message in the catch. The filename below is stored even if parsing
-                    // fails.
-                    int num = 0;
-                    int num3 = 0;
-                    double[] numArray = new double[0x7a];
-                    double[] numArray2 = new double[0x7a];
-                    double[] numArray3 = new double[0x7a];
+                    // lineIndex is the 0-based line being read and entryIndex the entry within it;
+                    // both feed the error message in the catch. The filename below is stored even if
+                    // parsing fails.
+                    int lineIndex = 0;
+                    int entryIndex = 0;
+                    double[] band0 = new double[Sequence.subcarrier_attenuation_mapSubCarrierMax];
+                    double[] band1 = new double[Sequence.subcarrier_attenuation_mapSubCarrierMax];
+                    double[] band2 = new double[Sequence.subcarrier_attenuation_mapSubCarrierMax];
                     this.newSubCarrierAmp.filename = dialog.FileName;
                     try
                     {
                         using (StreamReader reader = new StreamReader(dialog.FileName))
                         {
                             string line = reader.ReadLine();
-                            string[] strArray = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
-                            num3 = 0;
-                            while (num3 < 0x7a)
+                            string[] tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
+                            entryIndex = 0;
+                            while (entryIndex < Sequence.subcarrier_attenuation_mapSubCarrierMax)
                             {
-                                numArray[num3] = Convert.ToDouble(strArray[num3]);
-                                num3++;
+                                band0[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
+                                entryIndex++;
                             }
-                            num = 1;
+                            lineIndex = 1;
                             line = reader.ReadLine();
-                            strArray = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
-                            num3 = 0;
-                            while (num3 < 0x7a)
+                            tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
+                            entryIndex = 0;
+                            while (entryIndex < Sequence.subcarrier_attenuation_mapSubCarrierMax)
                             {
-                                numArray2[num3] = Convert.ToDouble(strArray[num3]);
-                                num3++;
+                                band1[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
+                                entryIndex++;
                             }
-                            num = 2;
+                            lineIndex = 2;
                             line = reader.ReadLine();
-                            strArray = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
-                            num3 = 0;
-                            while (num3 < 0x7a)
+                            tokens = Regex.Split(Regex.Replace(line, @"[:Wh|,|\r|\n]", " "), " ");
+                            entryIndex = 0;
+                            while (entryIndex < Sequence.subcarrier_attenuation_mapSubCarrierMax)
                             {
-                                numArray3[num3] = Convert.ToDouble(strArray[num3]);
-                                num3++;
+                                band2[entryIndex] = Convert.ToDouble(tokens[entryIndex]);
+                                entryIndex++;
                             }
                         }
                         // The bands are replaced only after all three lines parse, so a bad file
                         // leaves the previous arrays in place.
-                        this.newSubCarrierAmp.subCarrierAmpMapBand0 = (double[])numArray.Clone();
-                        this.newSubCarrierAmp.subCarrierAmpMapBand1 = (double[])numArray2.Clone();
-                        this.newSubCarrierAmp.subCarrierAmpMapBand2 = (double[])numArray3.Clone();
+                        this.newSubCarrierAmp.subCarrierAmpMapBand0 = (double[])band0.Clone();
+                        this.newSubCarrierAmp.subCarrierAmpMapBand1 = (double[])band1.Clone();
+                        this.newSubCarrierAmp.subCarrierAmpMapBand2 = (double[])band2.Clone();
                         MessageBox.Show("Sub-Carrier Amplitude Map updated successfully.");
                     }
                     catch
                     {
                         // Reports 1-based positions. For example, a bad third value on the second
-                        // line leaves num at 1 and num3 at 2, shown as Line: 2, Entry: 3. A file
-                        // with too few lines fails when ReadLine returns null, and the missing
+                        // line leaves lineIndex at 1 and entryIndex at 2, shown as Line: 2, Entry: 3.
+                        // A file with too few lines fails when ReadLine returns null, and the missing
                         // line's number is reported.
-                        int num4 = num + 1;
-                        int num5 = num3 + 1;
-                        MessageBox.Show("Error reading file\n" + dialog.FileName + "\nInvalid value - Line: " + num4.ToString() + ", Entry: " + num5.ToString());
+                        MessageBox.Show("Error reading file\n" + dialog.FileName + "\nInvalid value - Line: " + (lineIndex + 1).ToString() + ", Entry: " + (entryIndex + 1).ToString());
                         // Falling back to type 0 repaints Default Map as selected, while the band
                         // arrays keep their earlier values.
-                        this.newSubCarrierAmp.type = 0;
+                        this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
                     }
                 }
                 else
                 {
                     MessageBox.Show("Could not read file.\n");
-                    this.newSubCarrierAmp.type = 0;
+                    this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
                 }
             }
             else
             {
                 // Cancelling the file dialog also sets type 0 without touching the band arrays.
-                this.newSubCarrierAmp.type = 0;
+                this.newSubCarrierAmp.type = Sequence.SubCarrierAmplitude.DEFAULT;
             }
             this.refreshForm(this.newSubCarrierAmp);
         }
@@ -338,14 +336,14 @@ namespace Multiband_OFDM_UWB
             }
             switch (subCarrierAmp.type)
             {
-                case 0:
+                case Sequence.SubCarrierAmplitude.DEFAULT:
                     this.buttonDefault.BackColor = Color.LimeGreen;
                     this.textBoxFilename.Text = "";
                     this.labelSubCarrierAmplitudeMapUserFile.Visible = this.textBoxFilename.Visible = false;
                     this.lastButtonSelected = this.buttonDefault;
                     break;
 
-                case 1:
+                case Sequence.SubCarrierAmplitude.USERDEFINED:
                     this.buttonUserDefined.BackColor = Color.LimeGreen;
                     // Shows the loaded filename and puts the caret at its end, so the tail of a
                     // long path is in view.
